@@ -1,0 +1,15 @@
+using System;
+
+namespace BMS
+{
+    /// <summary>
+    /// The exception raised when adapter or battery state differs from what the caller expects,
+    /// such as a changed USB connection.
+    /// </summary>
+    public class BmsException : Exception
+    {
+        public BmsException(string msg) : base(msg)
+        {
+        }
+    }
+}
