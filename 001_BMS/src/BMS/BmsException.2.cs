@@ -7,7 +7,7 @@ namespace BMS
     /// Application fault type; derives from ApplicationException, so handlers catching that base
     /// type also catch it.
     /// </summary>
-    public class BmsException : ApplicationException
+    public partial class BmsException : ApplicationException
     {
         public BmsException(string msg) : base(msg)
         {

@@ -6,10 +6,7 @@ namespace BMS
     /// The exception raised when adapter or battery state differs from what the caller expects,
     /// such as a changed USB connection.
     /// </summary>
-    public class BmsException : Exception
+    public partial class BmsException : ApplicationException
     {
-        public BmsException(string msg) : base(msg)
-        {
-        }
     }
 }

@@ -865,7 +865,7 @@ namespace BMS
             // type.
             temp = cbuf.GetWord(res, 40);
 
-            Battery.sbTemp_k = temp;
+            Battery.sbTemp_k = (ushort)temp;
 
             Battery.CellTemp = null;
             return;
