@@ -1021,7 +1021,7 @@ namespace BMS
                 dgvRecordList.CurrentCell = recordMainSelectRow.Cells[BmsConst.DateOfRecord];
 
                 // The row is deleted by its database Id, taken from the hidden RecordID column.
-                BmsDatabase.DeleteRecord(string.Format("Id='{0}'", rid));
+                BmsDatabase.removeGraphData(BmsDatabase.DeleteRecord(string.Format("Id='{0}'", rid)));
 
                 // Keep the row, because recordMainSelectRow is cleared before the row is removed.
                 DataGridViewRow cd = recordMainSelectRow;

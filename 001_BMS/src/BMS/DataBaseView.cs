@@ -809,7 +809,7 @@ public partial class DataBaseView : UserControl
 			}
 			// Removes every record with this model and serial pair, not only the latest record
 			// listed.
-			BmsDatabase.DeleteRecord("BatteryModel='" + text.Replace("'", "''") + "' AND SerialNumber='" + text2.Replace("'", "''") + "'");
+			BmsDatabase.removeGraphData(BmsDatabase.DeleteRecord("BatteryModel='" + text.Replace("'", "''") + "' AND SerialNumber='" + text2.Replace("'", "''") + "'"));
 			fmain.BmsDatabaseUpdateForAll(text, text2);
 		}
 		catch (Exception ex)
