@@ -28,6 +28,7 @@ namespace BMS
         /// </summary>
         private void InitializeComponent()
         {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmAutoUpdateSettings));
             this.cboxAutoUpdate = new System.Windows.Forms.CheckBox();
             this.lblInterval = new System.Windows.Forms.Label();
             this.tboxInterval = new System.Windows.Forms.TextBox();
@@ -38,67 +39,45 @@ namespace BMS
             // 
             // cboxAutoUpdate
             // 
-            this.cboxAutoUpdate.AutoSize = true;
-            this.cboxAutoUpdate.Location = new System.Drawing.Point(16, 16);
+            resources.ApplyResources(this.cboxAutoUpdate, "cboxAutoUpdate");
             this.cboxAutoUpdate.Name = "cboxAutoUpdate";
-            this.cboxAutoUpdate.Size = new System.Drawing.Size(90, 16);
-            this.cboxAutoUpdate.TabIndex = 0;
-            this.cboxAutoUpdate.Text = "Auto update";
             this.cboxAutoUpdate.UseVisualStyleBackColor = true;
             // 
             // lblInterval
             // 
-            this.lblInterval.AutoSize = true;
-            this.lblInterval.Location = new System.Drawing.Point(16, 48);
+            resources.ApplyResources(this.lblInterval, "lblInterval");
             this.lblInterval.Name = "lblInterval";
-            this.lblInterval.Size = new System.Drawing.Size(80, 12);
-            this.lblInterval.TabIndex = 1;
-            this.lblInterval.Text = "Interval (min)";
             // 
             // tboxInterval
             // 
-            this.tboxInterval.Location = new System.Drawing.Point(110, 45);
+            resources.ApplyResources(this.tboxInterval, "tboxInterval");
             this.tboxInterval.Name = "tboxInterval";
-            this.tboxInterval.Size = new System.Drawing.Size(50, 19);
-            this.tboxInterval.TabIndex = 2;
-            this.tboxInterval.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             // 
             // lblRange
             // 
-            this.lblRange.AutoSize = true;
-            this.lblRange.Location = new System.Drawing.Point(166, 48);
+            resources.ApplyResources(this.lblRange, "lblRange");
             this.lblRange.Name = "lblRange";
-            this.lblRange.Size = new System.Drawing.Size(47, 12);
-            this.lblRange.TabIndex = 3;
-            this.lblRange.Text = "(1 - 60)";
             // 
             // btnOK
             // 
-            this.btnOK.Location = new System.Drawing.Point(78, 84);
+            resources.ApplyResources(this.btnOK, "btnOK");
             this.btnOK.Name = "btnOK";
-            this.btnOK.Size = new System.Drawing.Size(75, 23);
-            this.btnOK.TabIndex = 4;
-            this.btnOK.Text = "OK";
             this.btnOK.UseVisualStyleBackColor = true;
             this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
             // 
             // btnCancel
             // 
-            this.btnCancel.Location = new System.Drawing.Point(159, 84);
+            resources.ApplyResources(this.btnCancel, "btnCancel");
             this.btnCancel.Name = "btnCancel";
-            this.btnCancel.Size = new System.Drawing.Size(75, 23);
-            this.btnCancel.TabIndex = 5;
-            this.btnCancel.Text = "Cancel";
             this.btnCancel.UseVisualStyleBackColor = true;
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
             // frmAutoUpdateSettings
             // 
             this.AcceptButton = this.btnOK;
-            this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
+            resources.ApplyResources(this, "$this");
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.CancelButton = this.btnCancel;
-            this.ClientSize = new System.Drawing.Size(250, 122);
             this.Controls.Add(this.btnCancel);
             this.Controls.Add(this.btnOK);
             this.Controls.Add(this.lblRange);
@@ -111,8 +90,6 @@ namespace BMS
             this.Name = "frmAutoUpdateSettings";
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-            this.Text = "Update Settings";
             this.ResumeLayout(false);
             this.PerformLayout();
 

@@ -28,6 +28,7 @@ namespace BMS
         /// </summary>
         private void InitializeComponent()
         {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmBatteryUserIdSetting));
             this.lblModelTitle = new System.Windows.Forms.Label();
             this.lblModel = new System.Windows.Forms.Label();
             this.lblSerialTitle = new System.Windows.Forms.Label();
@@ -40,81 +41,54 @@ namespace BMS
             // 
             // lblModelTitle
             // 
-            this.lblModelTitle.AutoSize = true;
-            this.lblModelTitle.Location = new System.Drawing.Point(16, 18);
+            resources.ApplyResources(this.lblModelTitle, "lblModelTitle");
             this.lblModelTitle.Name = "lblModelTitle";
-            this.lblModelTitle.Size = new System.Drawing.Size(80, 12);
-            this.lblModelTitle.TabIndex = 0;
-            this.lblModelTitle.Text = "Battery Model";
             // 
             // lblModel
             // 
-            this.lblModel.AutoSize = true;
-            this.lblModel.Location = new System.Drawing.Point(120, 18);
+            resources.ApplyResources(this.lblModel, "lblModel");
             this.lblModel.Name = "lblModel";
-            this.lblModel.Size = new System.Drawing.Size(0, 12);
-            this.lblModel.TabIndex = 1;
             // 
             // lblSerialTitle
             // 
-            this.lblSerialTitle.AutoSize = true;
-            this.lblSerialTitle.Location = new System.Drawing.Point(16, 44);
+            resources.ApplyResources(this.lblSerialTitle, "lblSerialTitle");
             this.lblSerialTitle.Name = "lblSerialTitle";
-            this.lblSerialTitle.Size = new System.Drawing.Size(80, 12);
-            this.lblSerialTitle.TabIndex = 2;
-            this.lblSerialTitle.Text = "Serial Number";
             // 
             // lblSerial
             // 
-            this.lblSerial.AutoSize = true;
-            this.lblSerial.Location = new System.Drawing.Point(120, 44);
+            resources.ApplyResources(this.lblSerial, "lblSerial");
             this.lblSerial.Name = "lblSerial";
-            this.lblSerial.Size = new System.Drawing.Size(0, 12);
-            this.lblSerial.TabIndex = 3;
             // 
             // lblUserIdTitle
             // 
-            this.lblUserIdTitle.AutoSize = true;
-            this.lblUserIdTitle.Location = new System.Drawing.Point(16, 70);
+            resources.ApplyResources(this.lblUserIdTitle, "lblUserIdTitle");
             this.lblUserIdTitle.Name = "lblUserIdTitle";
-            this.lblUserIdTitle.Size = new System.Drawing.Size(47, 12);
-            this.lblUserIdTitle.TabIndex = 4;
-            this.lblUserIdTitle.Text = "User ID";
             // 
             // tboxUserId
             // 
-            this.tboxUserId.Location = new System.Drawing.Point(120, 67);
+            resources.ApplyResources(this.tboxUserId, "tboxUserId");
             this.tboxUserId.Name = "tboxUserId";
-            this.tboxUserId.Size = new System.Drawing.Size(100, 19);
-            this.tboxUserId.TabIndex = 5;
             // 
             // btnOK
             // 
-            this.btnOK.Location = new System.Drawing.Point(98, 104);
+            resources.ApplyResources(this.btnOK, "btnOK");
             this.btnOK.Name = "btnOK";
-            this.btnOK.Size = new System.Drawing.Size(75, 23);
-            this.btnOK.TabIndex = 6;
-            this.btnOK.Text = "OK";
             this.btnOK.UseVisualStyleBackColor = true;
             this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
             // 
             // btnCancel
             // 
-            this.btnCancel.Location = new System.Drawing.Point(179, 104);
+            resources.ApplyResources(this.btnCancel, "btnCancel");
             this.btnCancel.Name = "btnCancel";
-            this.btnCancel.Size = new System.Drawing.Size(75, 23);
-            this.btnCancel.TabIndex = 7;
-            this.btnCancel.Text = "Cancel";
             this.btnCancel.UseVisualStyleBackColor = true;
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
             // frmBatteryUserIdSetting
             // 
             this.AcceptButton = this.btnOK;
-            this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
+            resources.ApplyResources(this, "$this");
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.CancelButton = this.btnCancel;
-            this.ClientSize = new System.Drawing.Size(270, 142);
             this.Controls.Add(this.btnCancel);
             this.Controls.Add(this.btnOK);
             this.Controls.Add(this.tboxUserId);
@@ -129,8 +103,6 @@ namespace BMS
             this.Name = "frmBatteryUserIdSetting";
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-            this.Text = "Battery userID setup";
             this.ResumeLayout(false);
             this.PerformLayout();
 

@@ -28,6 +28,7 @@ namespace BMS
         /// </summary>
         private void InitializeComponent()
         {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmDatabaseMaintenance));
             this.btnOptimize = new System.Windows.Forms.Button();
             this.btnClear = new System.Windows.Forms.Button();
             this.lblMessage = new System.Windows.Forms.Label();
@@ -36,47 +37,35 @@ namespace BMS
             // 
             // btnOptimize
             // 
-            this.btnOptimize.Location = new System.Drawing.Point(16, 16);
+            resources.ApplyResources(this.btnOptimize, "btnOptimize");
             this.btnOptimize.Name = "btnOptimize";
-            this.btnOptimize.Size = new System.Drawing.Size(110, 30);
-            this.btnOptimize.TabIndex = 0;
-            this.btnOptimize.Text = "Optimize";
             this.btnOptimize.UseVisualStyleBackColor = true;
             this.btnOptimize.Click += new System.EventHandler(this.btnOptimize_Click);
             // 
             // btnClear
             // 
-            this.btnClear.Location = new System.Drawing.Point(136, 16);
+            resources.ApplyResources(this.btnClear, "btnClear");
             this.btnClear.Name = "btnClear";
-            this.btnClear.Size = new System.Drawing.Size(110, 30);
-            this.btnClear.TabIndex = 1;
-            this.btnClear.Text = "Clear";
             this.btnClear.UseVisualStyleBackColor = true;
             this.btnClear.Click += new System.EventHandler(this.btnClear_Click);
             // 
             // lblMessage
             // 
-            this.lblMessage.Location = new System.Drawing.Point(16, 58);
+            resources.ApplyResources(this.lblMessage, "lblMessage");
             this.lblMessage.Name = "lblMessage";
-            this.lblMessage.Size = new System.Drawing.Size(230, 16);
-            this.lblMessage.TabIndex = 2;
             // 
             // btnClose
             // 
-            this.btnClose.Location = new System.Drawing.Point(171, 84);
+            resources.ApplyResources(this.btnClose, "btnClose");
             this.btnClose.Name = "btnClose";
-            this.btnClose.Size = new System.Drawing.Size(75, 23);
-            this.btnClose.TabIndex = 3;
-            this.btnClose.Text = "Close";
             this.btnClose.UseVisualStyleBackColor = true;
             this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
             // 
             // frmDatabaseMaintenance
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
+            resources.ApplyResources(this, "$this");
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.CancelButton = this.btnClose;
-            this.ClientSize = new System.Drawing.Size(262, 122);
             this.Controls.Add(this.btnClose);
             this.Controls.Add(this.lblMessage);
             this.Controls.Add(this.btnClear);
@@ -87,8 +76,6 @@ namespace BMS
             this.Name = "frmDatabaseMaintenance";
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-            this.Text = "DataBase maintenance";
             this.ResumeLayout(false);
 
         }

@@ -28,6 +28,7 @@ namespace BMS.BmsView
         /// </summary>
         private void InitializeComponent()
         {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ChgrPanel));
             this.fbtnChgr = new BMS.FlatButton();
             this.gboxCh1 = new System.Windows.Forms.GroupBox();
             this.fbtnStat1 = new BMS.FlatButton();
@@ -69,21 +70,18 @@ namespace BMS.BmsView
             // 
             // fbtnChgr
             // 
-            this.fbtnChgr.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+            resources.ApplyResources(this.fbtnChgr, "fbtnChgr");
             this.fbtnChgr.BackColor = System.Drawing.Color.LightSteelBlue;
             this.fbtnChgr.BackColorEnter = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnChgr.BackColorLeave = System.Drawing.Color.LightSteelBlue;
             this.fbtnChgr.FlatAppearance.BorderSize = 0;
             this.fbtnChgr.FlatAppearance.MouseOverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
-            this.fbtnChgr.Font = new System.Drawing.Font("Arial", 14.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.fbtnChgr.Location = new System.Drawing.Point(4, 4);
             this.fbtnChgr.Name = "fbtnChgr";
-            this.fbtnChgr.Size = new System.Drawing.Size(846, 36);
-            this.fbtnChgr.TabIndex = 0;
             this.fbtnChgr.UseVisualStyleBackColor = false;
             // 
             // gboxCh1
             // 
+            resources.ApplyResources(this.gboxCh1, "gboxCh1");
             this.gboxCh1.Controls.Add(this.fbtnStat1);
             this.gboxCh1.Controls.Add(this.fbtnBatteryModel1);
             this.gboxCh1.Controls.Add(this.fbtnRcap1);
@@ -91,94 +89,72 @@ namespace BMS.BmsView
             this.gboxCh1.Controls.Add(this.fbtnAlarm1);
             this.gboxCh1.Controls.Add(this.fbtnBms1);
             this.gboxCh1.Controls.Add(this.fbtnGraph1);
-            this.gboxCh1.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.gboxCh1.Location = new System.Drawing.Point(4, 44);
             this.gboxCh1.Name = "gboxCh1";
-            this.gboxCh1.Size = new System.Drawing.Size(206, 166);
-            this.gboxCh1.TabIndex = 1;
             this.gboxCh1.TabStop = false;
-            this.gboxCh1.Text = "CH1";
             // 
             // fbtnStat1
             // 
+            resources.ApplyResources(this.fbtnStat1, "fbtnStat1");
             this.fbtnStat1.FlatAppearance.BorderSize = 0;
-            this.fbtnStat1.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.fbtnStat1.Location = new System.Drawing.Point(6, 20);
             this.fbtnStat1.Name = "fbtnStat1";
-            this.fbtnStat1.Size = new System.Drawing.Size(194, 32);
-            this.fbtnStat1.TabIndex = 0;
             // 
             // fbtnBatteryModel1
             // 
+            resources.ApplyResources(this.fbtnBatteryModel1, "fbtnBatteryModel1");
             this.fbtnBatteryModel1.FlatAppearance.BorderSize = 0;
-            this.fbtnBatteryModel1.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.fbtnBatteryModel1.Location = new System.Drawing.Point(6, 56);
             this.fbtnBatteryModel1.Name = "fbtnBatteryModel1";
-            this.fbtnBatteryModel1.Size = new System.Drawing.Size(194, 32);
-            this.fbtnBatteryModel1.TabIndex = 1;
             // 
             // fbtnRcap1
             // 
+            resources.ApplyResources(this.fbtnRcap1, "fbtnRcap1");
             this.fbtnRcap1.FlatAppearance.BorderSize = 0;
-            this.fbtnRcap1.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.fbtnRcap1.Location = new System.Drawing.Point(6, 92);
             this.fbtnRcap1.Name = "fbtnRcap1";
-            this.fbtnRcap1.Size = new System.Drawing.Size(95, 32);
-            this.fbtnRcap1.TabIndex = 2;
             // 
             // fbtnTime1
             // 
+            resources.ApplyResources(this.fbtnTime1, "fbtnTime1");
             this.fbtnTime1.FlatAppearance.BorderSize = 0;
-            this.fbtnTime1.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.fbtnTime1.Location = new System.Drawing.Point(105, 92);
             this.fbtnTime1.Name = "fbtnTime1";
-            this.fbtnTime1.Size = new System.Drawing.Size(95, 32);
-            this.fbtnTime1.TabIndex = 3;
             // 
             // fbtnAlarm1
             // 
+            resources.ApplyResources(this.fbtnAlarm1, "fbtnAlarm1");
             this.fbtnAlarm1.BackColor = System.Drawing.Color.LightSteelBlue;
             this.fbtnAlarm1.BackColorEnter = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnAlarm1.BackColorLeave = System.Drawing.Color.LightSteelBlue;
             this.fbtnAlarm1.FlatAppearance.BorderSize = 0;
             this.fbtnAlarm1.FlatAppearance.MouseOverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnAlarm1.Image = global::BMS.Properties.Resources.btn_info;
-            this.fbtnAlarm1.Location = new System.Drawing.Point(6, 128);
             this.fbtnAlarm1.Name = "fbtnAlarm1";
-            this.fbtnAlarm1.Size = new System.Drawing.Size(62, 32);
-            this.fbtnAlarm1.TabIndex = 4;
             this.fbtnAlarm1.UseVisualStyleBackColor = false;
             // 
             // fbtnBms1
             // 
+            resources.ApplyResources(this.fbtnBms1, "fbtnBms1");
             this.fbtnBms1.BackColor = System.Drawing.Color.LightSteelBlue;
             this.fbtnBms1.BackColorEnter = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnBms1.BackColorLeave = System.Drawing.Color.LightSteelBlue;
             this.fbtnBms1.FlatAppearance.BorderSize = 0;
             this.fbtnBms1.FlatAppearance.MouseOverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnBms1.Image = global::BMS.Properties.Resources.btn_bms;
-            this.fbtnBms1.Location = new System.Drawing.Point(72, 128);
             this.fbtnBms1.Name = "fbtnBms1";
-            this.fbtnBms1.Size = new System.Drawing.Size(62, 32);
-            this.fbtnBms1.TabIndex = 5;
             this.fbtnBms1.UseVisualStyleBackColor = false;
             // 
             // fbtnGraph1
             // 
+            resources.ApplyResources(this.fbtnGraph1, "fbtnGraph1");
             this.fbtnGraph1.BackColor = System.Drawing.Color.LightSteelBlue;
             this.fbtnGraph1.BackColorEnter = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnGraph1.BackColorLeave = System.Drawing.Color.LightSteelBlue;
             this.fbtnGraph1.FlatAppearance.BorderSize = 0;
             this.fbtnGraph1.FlatAppearance.MouseOverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnGraph1.Image = global::BMS.Properties.Resources.btn_grp;
-            this.fbtnGraph1.Location = new System.Drawing.Point(138, 128);
             this.fbtnGraph1.Name = "fbtnGraph1";
-            this.fbtnGraph1.Size = new System.Drawing.Size(62, 32);
-            this.fbtnGraph1.TabIndex = 6;
             this.fbtnGraph1.UseVisualStyleBackColor = false;
             // 
             // gboxCh2
             // 
+            resources.ApplyResources(this.gboxCh2, "gboxCh2");
             this.gboxCh2.Controls.Add(this.fbtnStat2);
             this.gboxCh2.Controls.Add(this.fbtnBatteryModel2);
             this.gboxCh2.Controls.Add(this.fbtnRcap2);
@@ -186,94 +162,72 @@ namespace BMS.BmsView
             this.gboxCh2.Controls.Add(this.fbtnAlarm2);
             this.gboxCh2.Controls.Add(this.fbtnBms2);
             this.gboxCh2.Controls.Add(this.fbtnGraph2);
-            this.gboxCh2.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.gboxCh2.Location = new System.Drawing.Point(218, 44);
             this.gboxCh2.Name = "gboxCh2";
-            this.gboxCh2.Size = new System.Drawing.Size(206, 166);
-            this.gboxCh2.TabIndex = 2;
             this.gboxCh2.TabStop = false;
-            this.gboxCh2.Text = "CH2";
             // 
             // fbtnStat2
             // 
+            resources.ApplyResources(this.fbtnStat2, "fbtnStat2");
             this.fbtnStat2.FlatAppearance.BorderSize = 0;
-            this.fbtnStat2.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.fbtnStat2.Location = new System.Drawing.Point(6, 20);
             this.fbtnStat2.Name = "fbtnStat2";
-            this.fbtnStat2.Size = new System.Drawing.Size(194, 32);
-            this.fbtnStat2.TabIndex = 0;
             // 
             // fbtnBatteryModel2
             // 
+            resources.ApplyResources(this.fbtnBatteryModel2, "fbtnBatteryModel2");
             this.fbtnBatteryModel2.FlatAppearance.BorderSize = 0;
-            this.fbtnBatteryModel2.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.fbtnBatteryModel2.Location = new System.Drawing.Point(6, 56);
             this.fbtnBatteryModel2.Name = "fbtnBatteryModel2";
-            this.fbtnBatteryModel2.Size = new System.Drawing.Size(194, 32);
-            this.fbtnBatteryModel2.TabIndex = 1;
             // 
             // fbtnRcap2
             // 
+            resources.ApplyResources(this.fbtnRcap2, "fbtnRcap2");
             this.fbtnRcap2.FlatAppearance.BorderSize = 0;
-            this.fbtnRcap2.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.fbtnRcap2.Location = new System.Drawing.Point(6, 92);
             this.fbtnRcap2.Name = "fbtnRcap2";
-            this.fbtnRcap2.Size = new System.Drawing.Size(95, 32);
-            this.fbtnRcap2.TabIndex = 2;
             // 
             // fbtnTime2
             // 
+            resources.ApplyResources(this.fbtnTime2, "fbtnTime2");
             this.fbtnTime2.FlatAppearance.BorderSize = 0;
-            this.fbtnTime2.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.fbtnTime2.Location = new System.Drawing.Point(105, 92);
             this.fbtnTime2.Name = "fbtnTime2";
-            this.fbtnTime2.Size = new System.Drawing.Size(95, 32);
-            this.fbtnTime2.TabIndex = 3;
             // 
             // fbtnAlarm2
             // 
+            resources.ApplyResources(this.fbtnAlarm2, "fbtnAlarm2");
             this.fbtnAlarm2.BackColor = System.Drawing.Color.LightSteelBlue;
             this.fbtnAlarm2.BackColorEnter = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnAlarm2.BackColorLeave = System.Drawing.Color.LightSteelBlue;
             this.fbtnAlarm2.FlatAppearance.BorderSize = 0;
             this.fbtnAlarm2.FlatAppearance.MouseOverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnAlarm2.Image = global::BMS.Properties.Resources.btn_info;
-            this.fbtnAlarm2.Location = new System.Drawing.Point(6, 128);
             this.fbtnAlarm2.Name = "fbtnAlarm2";
-            this.fbtnAlarm2.Size = new System.Drawing.Size(62, 32);
-            this.fbtnAlarm2.TabIndex = 4;
             this.fbtnAlarm2.UseVisualStyleBackColor = false;
             // 
             // fbtnBms2
             // 
+            resources.ApplyResources(this.fbtnBms2, "fbtnBms2");
             this.fbtnBms2.BackColor = System.Drawing.Color.LightSteelBlue;
             this.fbtnBms2.BackColorEnter = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnBms2.BackColorLeave = System.Drawing.Color.LightSteelBlue;
             this.fbtnBms2.FlatAppearance.BorderSize = 0;
             this.fbtnBms2.FlatAppearance.MouseOverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnBms2.Image = global::BMS.Properties.Resources.btn_bms;
-            this.fbtnBms2.Location = new System.Drawing.Point(72, 128);
             this.fbtnBms2.Name = "fbtnBms2";
-            this.fbtnBms2.Size = new System.Drawing.Size(62, 32);
-            this.fbtnBms2.TabIndex = 5;
             this.fbtnBms2.UseVisualStyleBackColor = false;
             // 
             // fbtnGraph2
             // 
+            resources.ApplyResources(this.fbtnGraph2, "fbtnGraph2");
             this.fbtnGraph2.BackColor = System.Drawing.Color.LightSteelBlue;
             this.fbtnGraph2.BackColorEnter = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnGraph2.BackColorLeave = System.Drawing.Color.LightSteelBlue;
             this.fbtnGraph2.FlatAppearance.BorderSize = 0;
             this.fbtnGraph2.FlatAppearance.MouseOverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnGraph2.Image = global::BMS.Properties.Resources.btn_grp;
-            this.fbtnGraph2.Location = new System.Drawing.Point(138, 128);
             this.fbtnGraph2.Name = "fbtnGraph2";
-            this.fbtnGraph2.Size = new System.Drawing.Size(62, 32);
-            this.fbtnGraph2.TabIndex = 6;
             this.fbtnGraph2.UseVisualStyleBackColor = false;
             // 
             // gboxCh3
             // 
+            resources.ApplyResources(this.gboxCh3, "gboxCh3");
             this.gboxCh3.Controls.Add(this.fbtnStat3);
             this.gboxCh3.Controls.Add(this.fbtnBatteryModel3);
             this.gboxCh3.Controls.Add(this.fbtnRcap3);
@@ -281,94 +235,72 @@ namespace BMS.BmsView
             this.gboxCh3.Controls.Add(this.fbtnAlarm3);
             this.gboxCh3.Controls.Add(this.fbtnBms3);
             this.gboxCh3.Controls.Add(this.fbtnGraph3);
-            this.gboxCh3.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.gboxCh3.Location = new System.Drawing.Point(432, 44);
             this.gboxCh3.Name = "gboxCh3";
-            this.gboxCh3.Size = new System.Drawing.Size(206, 166);
-            this.gboxCh3.TabIndex = 3;
             this.gboxCh3.TabStop = false;
-            this.gboxCh3.Text = "CH3";
             // 
             // fbtnStat3
             // 
+            resources.ApplyResources(this.fbtnStat3, "fbtnStat3");
             this.fbtnStat3.FlatAppearance.BorderSize = 0;
-            this.fbtnStat3.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.fbtnStat3.Location = new System.Drawing.Point(6, 20);
             this.fbtnStat3.Name = "fbtnStat3";
-            this.fbtnStat3.Size = new System.Drawing.Size(194, 32);
-            this.fbtnStat3.TabIndex = 0;
             // 
             // fbtnBatteryModel3
             // 
+            resources.ApplyResources(this.fbtnBatteryModel3, "fbtnBatteryModel3");
             this.fbtnBatteryModel3.FlatAppearance.BorderSize = 0;
-            this.fbtnBatteryModel3.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.fbtnBatteryModel3.Location = new System.Drawing.Point(6, 56);
             this.fbtnBatteryModel3.Name = "fbtnBatteryModel3";
-            this.fbtnBatteryModel3.Size = new System.Drawing.Size(194, 32);
-            this.fbtnBatteryModel3.TabIndex = 1;
             // 
             // fbtnRcap3
             // 
+            resources.ApplyResources(this.fbtnRcap3, "fbtnRcap3");
             this.fbtnRcap3.FlatAppearance.BorderSize = 0;
-            this.fbtnRcap3.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.fbtnRcap3.Location = new System.Drawing.Point(6, 92);
             this.fbtnRcap3.Name = "fbtnRcap3";
-            this.fbtnRcap3.Size = new System.Drawing.Size(95, 32);
-            this.fbtnRcap3.TabIndex = 2;
             // 
             // fbtnTime3
             // 
+            resources.ApplyResources(this.fbtnTime3, "fbtnTime3");
             this.fbtnTime3.FlatAppearance.BorderSize = 0;
-            this.fbtnTime3.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.fbtnTime3.Location = new System.Drawing.Point(105, 92);
             this.fbtnTime3.Name = "fbtnTime3";
-            this.fbtnTime3.Size = new System.Drawing.Size(95, 32);
-            this.fbtnTime3.TabIndex = 3;
             // 
             // fbtnAlarm3
             // 
+            resources.ApplyResources(this.fbtnAlarm3, "fbtnAlarm3");
             this.fbtnAlarm3.BackColor = System.Drawing.Color.LightSteelBlue;
             this.fbtnAlarm3.BackColorEnter = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnAlarm3.BackColorLeave = System.Drawing.Color.LightSteelBlue;
             this.fbtnAlarm3.FlatAppearance.BorderSize = 0;
             this.fbtnAlarm3.FlatAppearance.MouseOverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnAlarm3.Image = global::BMS.Properties.Resources.btn_info;
-            this.fbtnAlarm3.Location = new System.Drawing.Point(6, 128);
             this.fbtnAlarm3.Name = "fbtnAlarm3";
-            this.fbtnAlarm3.Size = new System.Drawing.Size(62, 32);
-            this.fbtnAlarm3.TabIndex = 4;
             this.fbtnAlarm3.UseVisualStyleBackColor = false;
             // 
             // fbtnBms3
             // 
+            resources.ApplyResources(this.fbtnBms3, "fbtnBms3");
             this.fbtnBms3.BackColor = System.Drawing.Color.LightSteelBlue;
             this.fbtnBms3.BackColorEnter = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnBms3.BackColorLeave = System.Drawing.Color.LightSteelBlue;
             this.fbtnBms3.FlatAppearance.BorderSize = 0;
             this.fbtnBms3.FlatAppearance.MouseOverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnBms3.Image = global::BMS.Properties.Resources.btn_bms;
-            this.fbtnBms3.Location = new System.Drawing.Point(72, 128);
             this.fbtnBms3.Name = "fbtnBms3";
-            this.fbtnBms3.Size = new System.Drawing.Size(62, 32);
-            this.fbtnBms3.TabIndex = 5;
             this.fbtnBms3.UseVisualStyleBackColor = false;
             // 
             // fbtnGraph3
             // 
+            resources.ApplyResources(this.fbtnGraph3, "fbtnGraph3");
             this.fbtnGraph3.BackColor = System.Drawing.Color.LightSteelBlue;
             this.fbtnGraph3.BackColorEnter = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnGraph3.BackColorLeave = System.Drawing.Color.LightSteelBlue;
             this.fbtnGraph3.FlatAppearance.BorderSize = 0;
             this.fbtnGraph3.FlatAppearance.MouseOverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnGraph3.Image = global::BMS.Properties.Resources.btn_grp;
-            this.fbtnGraph3.Location = new System.Drawing.Point(138, 128);
             this.fbtnGraph3.Name = "fbtnGraph3";
-            this.fbtnGraph3.Size = new System.Drawing.Size(62, 32);
-            this.fbtnGraph3.TabIndex = 6;
             this.fbtnGraph3.UseVisualStyleBackColor = false;
             // 
             // gboxCh4
             // 
+            resources.ApplyResources(this.gboxCh4, "gboxCh4");
             this.gboxCh4.Controls.Add(this.fbtnStat4);
             this.gboxCh4.Controls.Add(this.fbtnBatteryModel4);
             this.gboxCh4.Controls.Add(this.fbtnRcap4);
@@ -376,94 +308,72 @@ namespace BMS.BmsView
             this.gboxCh4.Controls.Add(this.fbtnAlarm4);
             this.gboxCh4.Controls.Add(this.fbtnBms4);
             this.gboxCh4.Controls.Add(this.fbtnGraph4);
-            this.gboxCh4.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.gboxCh4.Location = new System.Drawing.Point(646, 44);
             this.gboxCh4.Name = "gboxCh4";
-            this.gboxCh4.Size = new System.Drawing.Size(206, 166);
-            this.gboxCh4.TabIndex = 4;
             this.gboxCh4.TabStop = false;
-            this.gboxCh4.Text = "CH4";
             // 
             // fbtnStat4
             // 
+            resources.ApplyResources(this.fbtnStat4, "fbtnStat4");
             this.fbtnStat4.FlatAppearance.BorderSize = 0;
-            this.fbtnStat4.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.fbtnStat4.Location = new System.Drawing.Point(6, 20);
             this.fbtnStat4.Name = "fbtnStat4";
-            this.fbtnStat4.Size = new System.Drawing.Size(194, 32);
-            this.fbtnStat4.TabIndex = 0;
             // 
             // fbtnBatteryModel4
             // 
+            resources.ApplyResources(this.fbtnBatteryModel4, "fbtnBatteryModel4");
             this.fbtnBatteryModel4.FlatAppearance.BorderSize = 0;
-            this.fbtnBatteryModel4.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.fbtnBatteryModel4.Location = new System.Drawing.Point(6, 56);
             this.fbtnBatteryModel4.Name = "fbtnBatteryModel4";
-            this.fbtnBatteryModel4.Size = new System.Drawing.Size(194, 32);
-            this.fbtnBatteryModel4.TabIndex = 1;
             // 
             // fbtnRcap4
             // 
+            resources.ApplyResources(this.fbtnRcap4, "fbtnRcap4");
             this.fbtnRcap4.FlatAppearance.BorderSize = 0;
-            this.fbtnRcap4.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.fbtnRcap4.Location = new System.Drawing.Point(6, 92);
             this.fbtnRcap4.Name = "fbtnRcap4";
-            this.fbtnRcap4.Size = new System.Drawing.Size(95, 32);
-            this.fbtnRcap4.TabIndex = 2;
             // 
             // fbtnTime4
             // 
+            resources.ApplyResources(this.fbtnTime4, "fbtnTime4");
             this.fbtnTime4.FlatAppearance.BorderSize = 0;
-            this.fbtnTime4.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.fbtnTime4.Location = new System.Drawing.Point(105, 92);
             this.fbtnTime4.Name = "fbtnTime4";
-            this.fbtnTime4.Size = new System.Drawing.Size(95, 32);
-            this.fbtnTime4.TabIndex = 3;
             // 
             // fbtnAlarm4
             // 
+            resources.ApplyResources(this.fbtnAlarm4, "fbtnAlarm4");
             this.fbtnAlarm4.BackColor = System.Drawing.Color.LightSteelBlue;
             this.fbtnAlarm4.BackColorEnter = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnAlarm4.BackColorLeave = System.Drawing.Color.LightSteelBlue;
             this.fbtnAlarm4.FlatAppearance.BorderSize = 0;
             this.fbtnAlarm4.FlatAppearance.MouseOverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnAlarm4.Image = global::BMS.Properties.Resources.btn_info;
-            this.fbtnAlarm4.Location = new System.Drawing.Point(6, 128);
             this.fbtnAlarm4.Name = "fbtnAlarm4";
-            this.fbtnAlarm4.Size = new System.Drawing.Size(62, 32);
-            this.fbtnAlarm4.TabIndex = 4;
             this.fbtnAlarm4.UseVisualStyleBackColor = false;
             // 
             // fbtnBms4
             // 
+            resources.ApplyResources(this.fbtnBms4, "fbtnBms4");
             this.fbtnBms4.BackColor = System.Drawing.Color.LightSteelBlue;
             this.fbtnBms4.BackColorEnter = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnBms4.BackColorLeave = System.Drawing.Color.LightSteelBlue;
             this.fbtnBms4.FlatAppearance.BorderSize = 0;
             this.fbtnBms4.FlatAppearance.MouseOverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnBms4.Image = global::BMS.Properties.Resources.btn_bms;
-            this.fbtnBms4.Location = new System.Drawing.Point(72, 128);
             this.fbtnBms4.Name = "fbtnBms4";
-            this.fbtnBms4.Size = new System.Drawing.Size(62, 32);
-            this.fbtnBms4.TabIndex = 5;
             this.fbtnBms4.UseVisualStyleBackColor = false;
             // 
             // fbtnGraph4
             // 
+            resources.ApplyResources(this.fbtnGraph4, "fbtnGraph4");
             this.fbtnGraph4.BackColor = System.Drawing.Color.LightSteelBlue;
             this.fbtnGraph4.BackColorEnter = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnGraph4.BackColorLeave = System.Drawing.Color.LightSteelBlue;
             this.fbtnGraph4.FlatAppearance.BorderSize = 0;
             this.fbtnGraph4.FlatAppearance.MouseOverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(158)))), ((int)(((byte)(176)))), ((int)(((byte)(199)))));
             this.fbtnGraph4.Image = global::BMS.Properties.Resources.btn_grp;
-            this.fbtnGraph4.Location = new System.Drawing.Point(138, 128);
             this.fbtnGraph4.Name = "fbtnGraph4";
-            this.fbtnGraph4.Size = new System.Drawing.Size(62, 32);
-            this.fbtnGraph4.TabIndex = 6;
             this.fbtnGraph4.UseVisualStyleBackColor = false;
             // 
             // ChgrPanel
             // 
+            resources.ApplyResources(this, "$this");
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.BackColor = System.Drawing.SystemColors.Control;
             this.Controls.Add(this.gboxCh4);
@@ -471,9 +381,7 @@ namespace BMS.BmsView
             this.Controls.Add(this.gboxCh2);
             this.Controls.Add(this.gboxCh1);
             this.Controls.Add(this.fbtnChgr);
-            this.Margin = new System.Windows.Forms.Padding(12, 5, 12, 5);
             this.Name = "ChgrPanel";
-            this.Size = new System.Drawing.Size(854, 214);
             this.gboxCh1.ResumeLayout(false);
             this.gboxCh2.ResumeLayout(false);
             this.gboxCh3.ResumeLayout(false);
