@@ -48,8 +48,8 @@ namespace BMS
 
         /// <summary>
         /// xp and yp are the coordinates returned by graphScaleX/graphScaleY, so x_totalTime must
-        /// already be rounded before this runs. The labels count down from the top: 16V in 2V
-        /// steps, or 17V in 1V steps, and 7A in 1A steps.
+        /// already be rounded before this runs. The labels count down from the top: 16V and 6A in
+        /// 2V and 2A steps, or 17V and 7A in 1V and 1A steps.
         /// </summary>
         private void    DrawGridScale(Graphics g, int[] xp, int[] yp, bool withCur)
         {
@@ -64,8 +64,8 @@ namespace BMS
                 step_voltage = 2;
             }
 
-            int current = 7;
-            int step_current = 1;
+            int current = y_scaleFull ? 7 : 6;
+            int step_current = y_scaleFull ? 1 : 2;
 
             using (Font font = new Font("Arial", 9))
             using (Pen penScale = new Pen(Color.LightGray, 1))

@@ -247,14 +247,14 @@ namespace BMS
         {
             Rectangle m = e.MarginBounds;
             float y = m.Top;
-            foreach (Label l in new Label[] { lblTitle, lblMetadata })
+            string[] lines = { lblTitle.Text, lblMetadata.Text,
+                lblGraphRatio.Text + "  " + lblMainGraphCap.Text + " " + lblGraphPer.Text + " " + lblSubGraphCap.Text };
+            foreach (string line in lines)
             {
-                e.Graphics.DrawString(l.Text, Font, Brushes.Black, m.Left, y);
-                y += Font.GetHeight(e.Graphics) * 1.5f;
+                SizeF size = e.Graphics.MeasureString(line, Font, m.Width);
+                e.Graphics.DrawString(line, Font, Brushes.Black, new RectangleF(m.Left, y, m.Width, size.Height));
+                y += size.Height + Font.GetHeight(e.Graphics) / 2;
             }
-            e.Graphics.DrawString(lblGraphRatio.Text + "  " + lblMainGraphCap.Text + " " + lblGraphPer.Text + " " + lblSubGraphCap.Text,
-                Font, Brushes.Black, m.Left, y);
-            y += Font.GetHeight(e.Graphics) * 1.5f;
 
             Image img = pboxGraph.Image;
             if (img != null)
