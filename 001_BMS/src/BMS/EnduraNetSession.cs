@@ -782,7 +782,7 @@ namespace BMS
             Battery.LoTemp.idate.date = cbuf.GetWord(res, 108, cbuf.Endian.Big);
             Battery.LoTemp.itemp.temp = res[110];
             Battery.HiTemp.idate.date = cbuf.GetWord(res, 111, cbuf.Endian.Big);
-            Battery.HiTemp.itemp.temp = res[93];
+            Battery.HiTemp.itemp.temp = res[113];
             Battery.MaxPower = res[37];
 
             Battery.CellTemp.temp = res[30];

@@ -150,7 +150,7 @@ namespace VALNORIX.EnduraDevice
                     pkt.AddRange(new byte[] { 0, 0 } );          // additional number = 0
                     // Each name label is a length byte followed by that many bytes; the
                     // terminating zero byte below ends the name.
-                    pkt.AddRange(new byte[] { 8, 95, 105, 100, 120, 95, 98, 109, 115, });
+                    pkt.AddRange(new byte[] { 13, 95, 118, 97, 108, 110, 111, 114, 105, 120, 95, 98, 109, 115 });
                     pkt.AddRange(new byte[] { 4, 95, 116, 99, 112 });
                     pkt.AddRange(new byte[] { 5, 108, 111, 99, 97, 108 });
                     pkt.AddRange(new byte[] { 0 });
@@ -185,7 +185,7 @@ namespace VALNORIX.EnduraDevice
                     pkt.AddRange(new byte[] { 0, 0 });  // answer number = 0
                     pkt.AddRange(new byte[] { 0, 0 });  // auth number = 0
                     pkt.AddRange(new byte[] { 0, 0 });          // additional number = 0
-                    pkt.AddRange(new byte[] { 8, 95, 105, 100, 120, 95, 98, 109, 115, });
+                    pkt.AddRange(new byte[] { 13, 95, 118, 97, 108, 110, 111, 114, 105, 120, 95, 98, 109, 115 });
                     pkt.AddRange(new byte[] { 4, 95, 116, 99, 112 });
                     pkt.AddRange(new byte[] { 5, 108, 111, 99, 97, 108 });
                     pkt.AddRange(new byte[] { 0 });
