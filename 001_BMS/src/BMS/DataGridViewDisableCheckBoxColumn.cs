@@ -55,11 +55,15 @@ namespace BMS
 
         // A click or the space key ticks the box: the space key comes as a content click on some
         // runtimes and through OnKeyUp on others.
+        // The tick is committed at once, so CellValueChanged comes with the click: .NET raises
+        // CurrentCellDirtyStateChanged, where the view commits it; Mono raises none.
         protected override void OnContentClick(DataGridViewCellEventArgs e)
         {
             if (Enabled)
             {
                 base.OnContentClick(e);
+                if (DataGridView != null && IsInEditMode)
+                    DataGridView.CommitEdit(DataGridViewDataErrorContexts.Commit);
             }
         }
 
