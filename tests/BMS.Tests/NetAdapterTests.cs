@@ -13,10 +13,10 @@ namespace BMS.Tests
 {
     /// <summary>
     /// The network charger jobs through NetAdapters, as frmMain and the device list call them,
-    /// against the charger stand-in (stubs/NetCharger) in the tests' own network namespace; then
-    /// the rules they rest on.
+    /// against the charger stand-in (stubs/NetCharger), inside the test run's network namespace
+    /// (NetNamespace.cs); then the rules they rest on.
     /// </summary>
-    public class NetAdapterTests : IClassFixture<NetNamespace>, IDisposable
+    public class NetAdapterTests : IDisposable
     {
         const string Host = "esc2i-0001";
 
@@ -58,14 +58,13 @@ timeleft 12
 log 10
 " + string.Concat(Enumerable.Range(0, 20).Select(i => string.Format("rec {0} -5000\n", 15000 - 100 * i)));
 
-        readonly NetNamespace ns;
         readonly NetAdapters net = new NetAdapters();
         Process charger;
 
-        public NetAdapterTests(NetNamespace ns)
+        public NetAdapterTests()
         {
+            NetNamespace.Check();
             TestEnv.Start();
-            this.ns = ns;
             foreach (AdapterSetting s in BmsConfig.NetAdapterSettings())
                 BmsConfig.RemoveAdapterSetting(s.HostName);
             NetAdapter n = BmsConfig.netAdapter;
@@ -83,7 +82,7 @@ log 10
 
         void Serve(string chargers)
         {
-            charger = ns.StartCharger(chargers);
+            charger = NetNamespace.StartCharger(chargers);
         }
 
         void Stop()
@@ -116,7 +115,7 @@ log 10
             AdapterInfo[] found;
             try
             {
-                found = ns.Run(() => net.SysInfoUpdate());
+                found = net.SysInfoUpdate();
             }
             finally
             {
@@ -142,7 +141,7 @@ log 10
         {
             BmsConfig.netAdapter.mdnsCyc = 2000;
             Stopwatch sw = Stopwatch.StartNew();
-            Assert.Empty(ns.Run(() => net.SysInfoUpdate()));
+            Assert.Empty(net.SysInfoUpdate());
             Assert.True(sw.ElapsedMilliseconds < 1000);
         }
 
@@ -151,7 +150,7 @@ log 10
         {
             Serve(Bench + "charger printer-01\naddress 127.0.0.3\nproduct 58\nchannel\n");
             List<devTarget> found = new List<devTarget>();
-            ns.Run(() => net.SeachAll(found.Add));
+            net.SeachAll(found.Add);
             devTarget t = Assert.Single(found);
             Assert.Equal("esc2i-0001 E2I0001 58 2 Bench 1", string.Format("{0} {1} {2} {3} {4}", t.hostName, t.serial, t.productId, t.maxCh, t.chargerName));
         }
@@ -162,7 +161,7 @@ log 10
             Serve(Bench);
             AdapterInfo ai = new AdapterInfo(Host);
             List<int> steps = new List<int>();
-            ns.Run(() => net.GraphInfoUpdate(ai, 1, steps.Add));
+            net.GraphInfoUpdate(ai, 1, steps.Add);
             GraphInfo g = ai.Channel[1].Graph;
             Assert.Equal(new[] { 20, 10, 13100, 5000, 39 }, new[] { g.rec_count, g.interval, g.gRec.vol[19], g.gRec.cur[19], g.capacity });
             Assert.Equal(70.25, g.load, 6);
@@ -178,7 +177,7 @@ log 10
             GraphInfo kept = new GraphInfo(), header = null;
             ai.Channel[1].Graph = kept;
             List<int> steps = new List<int>();
-            ns.Run(() => net.GraphInfoUpdate(ai, 1, steps.Add, gi => { header = gi; return 2; }));
+            net.GraphInfoUpdate(ai, 1, steps.Add, gi => { header = gi; return 2; });
             Assert.Same(kept, ai.Channel[1].Graph);
             Assert.Equal(20, header.rec_count);
             Assert.Empty(steps);
@@ -190,10 +189,10 @@ log 10
             Serve(Bench);
             AdapterInfo ai = new AdapterInfo(Host);
             ai.Channel[0].Graph = new GraphInfo();
-            EnduraNetException e = Assert.Throws<EnduraNetException>(() => ns.Run(() => net.GraphInfoUpdate(ai, 0)));
+            EnduraNetException e = Assert.Throws<EnduraNetException>(() => net.GraphInfoUpdate(ai, 0));
             Assert.Equal(Properties.Resources.ErrNetCommRead, e.Message);
             Assert.Null(ai.Channel[0].Graph);
-            e = Assert.Throws<EnduraNetException>(() => ns.Run(() => net.GraphInfoUpdate(new AdapterInfo("esc2i-0404"), 0)));
+            e = Assert.Throws<EnduraNetException>(() => net.GraphInfoUpdate(new AdapterInfo("esc2i-0404"), 0));
             Assert.Equal(Properties.Resources.ErrNetCommRead, e.Message);
         }
 
@@ -202,11 +201,11 @@ log 10
         {
             Serve(Bench);
             AdapterInfo ai = new AdapterInfo(Host);
-            ns.Run(() => net.BmsRecordingStart(ai, 1, 35, 120));
+            net.BmsRecordingStart(ai, 1, 35, 120);
             Assert.Equal(_VmcStat.Wait, ai.Channel[1].VmcStat);
             Assert.True(ai.Channel[1].IsBmsRec);
             AttachBench();
-            ChannelInfo now = ns.Run(() => net.SysInfoUpdate())[0].Channel[1];
+            ChannelInfo now = net.SysInfoUpdate()[0].Channel[1];
             Assert.Equal(_VmcStat.Charge, now.VmcStat);
             Assert.True(now.IsBmsRec);
         }
@@ -216,7 +215,7 @@ log 10
         {
             Serve(Bench);
             AdapterInfo ai = new AdapterInfo(Host) { ModelName = "ESC-2i", SerialString = "E2I0001" };
-            ns.Run(() => net.AdapterIdSetting(ai, "Bay 7"));
+            net.AdapterIdSetting(ai, "Bay 7");
             Assert.Equal("Bay 7", ai.Name);
             Assert.Equal("Bay 7    ESC-2i    E2I0001", ai.ViewID);
         }
@@ -231,7 +230,7 @@ log 10
         {
             Serve(Bench);
             NetworkSetting set = new NetworkSetting("Bay 9");
-            ns.Run(() => net.NetworkInofUpdate(Host, set));
+            net.NetworkInofUpdate(Host, set);
             Assert.Equal("192.0.2.40 255.255.255.0 192.0.2.1 192.0.2.53 0 workshop secret-1", Show(set));
 
             set.ipaddr = new byte[] { 192, 0, 2, 77 };
@@ -241,16 +240,16 @@ log 10
             set.ssid = "lab";
             set.password = "pw-2";
             set.IsIpChanged = set.IsWifiChanged = set.IsCnamechanged = true;
-            ns.Run(() => net.AdapterSetting(Host, set));
+            net.AdapterSetting(Host, set);
             set.ssid = "unmarked";
             set.IsIpChanged = set.IsWifiChanged = set.IsCnamechanged = false;
-            ns.Run(() => net.AdapterSetting(Host, set));
+            net.AdapterSetting(Host, set);
 
             NetworkSetting back = new NetworkSetting("");
-            ns.Run(() => net.NetworkInofUpdate(Host, back));
+            net.NetworkInofUpdate(Host, back);
             Assert.Equal("192.0.2.77 255.255.0.0 192.0.2.254 192.0.2.53 1 lab pw-2", Show(back));
             AttachBench();
-            Assert.Equal("Bay 9", ns.Run(() => net.SysInfoUpdate())[0].Name);
+            Assert.Equal("Bay 9", net.SysInfoUpdate()[0].Name);
         }
 
         [Fact]
@@ -310,21 +309,18 @@ log 10
                 (1, 3, _VmcStat.Charge, false), (1, 6, _VmcStat.Charge, false), (1, 7, _VmcStat.Wait, false),
                 (1, 9, _VmcStat.Complite, false), (2, 9, _VmcStat.Charge, false) };
             Serve("charger " + Host + "\n" + string.Concat(table.Select(r => string.Format("channel\nmode {0}\nsub {1}\n", r.Item1, r.Item2))));
-            var got = ns.Run(() =>
+            using (EnduraNetSession s = new EnduraNetSession(2000))
             {
-                using (EnduraNetSession s = new EnduraNetSession(2000))
+                s.Open("127.0.0.1", 57423);
+                var got = table.Select((r, ch) =>
                 {
-                    s.Open("127.0.0.1", 57423);
-                    return table.Select((r, ch) =>
-                    {
-                        ChannelInfo ci = new ChannelInfo();
-                        s.SelectChannel((byte)ch);
-                        s.ChannelStatusRead(ci);
-                        return (r.Item1, r.Item2, ci.VmcStat, ci.IsBmsRec);
-                    }).ToArray();
-                }
-            });
-            Assert.Equal(table, got);
+                    ChannelInfo ci = new ChannelInfo();
+                    s.SelectChannel((byte)ch);
+                    s.ChannelStatusRead(ci);
+                    return (r.Item1, r.Item2, ci.VmcStat, ci.IsBmsRec);
+                }).ToArray();
+                Assert.Equal(table, got);
+            }
         }
 
         [Fact]
@@ -343,25 +339,22 @@ log 10
                 ("type 2\nmaker VALNORIX\nmodel E-X1", "1 00000000 E-X1 0 / 00000000 E-X1 0"),
                 ("type 2\nmodel E-X1", "2   0 / B000000  0") };
             Serve("charger " + Host + "\n" + string.Concat(cases.Select(c => "channel\n" + c.Item1 + "\nlog 10\nrec 12000 -3000\n")));
-            string[] got = ns.Run(() =>
+            using (EnduraNetSession s = new EnduraNetSession(2000))
             {
-                using (EnduraNetSession s = new EnduraNetSession(2000))
+                s.Open("127.0.0.1", 57423);
+                string[] got = cases.Select((c, ch) =>
                 {
-                    s.Open("127.0.0.1", 57423);
-                    return cases.Select((c, ch) =>
-                    {
-                        AdapterInfo ai = new AdapterInfo(Host);
-                        ChannelInfo ci = ai.Channel[0];
-                        s.SelectChannel((byte)ch);
-                        s.BatteryDataRead(ci, 0);
-                        s.SelectChannel((byte)ch, 0);
-                        GraphInfo g = s.LogHeaderRead(ai, 0);
-                        return string.Format("{0} {1} {2} {3} / {4} {5} {6}", ci.Vmt, ci.Battery.SerialString, ci.Battery.ModelName, ci.Battery.Pid,
-                            g.SerialString, g.ModelName, g.Pid);
-                    }).ToArray();
-                }
-            });
-            Assert.Equal(cases.Select(c => c.Item2).ToArray(), got);
+                    AdapterInfo ai = new AdapterInfo(Host);
+                    ChannelInfo ci = ai.Channel[0];
+                    s.SelectChannel((byte)ch);
+                    s.BatteryDataRead(ci, 0);
+                    s.SelectChannel((byte)ch, 0);
+                    GraphInfo g = s.LogHeaderRead(ai, 0);
+                    return string.Format("{0} {1} {2} {3} / {4} {5} {6}", ci.Vmt, ci.Battery.SerialString, ci.Battery.ModelName, ci.Battery.Pid,
+                        g.SerialString, g.ModelName, g.Pid);
+                }).ToArray();
+                Assert.Equal(cases.Select(c => c.Item2).ToArray(), got);
+            }
         }
 
         [Fact]
@@ -372,14 +365,14 @@ log 10
             n.mdnsRetry = 0;
             n.mdnsCyc = 3000;
             NetworkSetting set = new NetworkSetting("");
-            ns.Run(() => net.NetworkInofUpdate(Host, set));
+            net.NetworkInofUpdate(Host, set);
             Assert.Equal("workshop", set.ssid);
 
             Stop();
             n.mdnsRetry = 7;
             n.mdnsCyc = 500;
             set = new NetworkSetting("");
-            Task job = Task.Run(() => ns.Run(() => net.NetworkInofUpdate(Host, set)));
+            Task job = Task.Run(() => net.NetworkInofUpdate(Host, set));
             await Task.Delay(300);
             Serve(Bench);
             await job;
@@ -394,7 +387,7 @@ log 10
             AdapterInfo ai = new AdapterInfo(Host);
             ai.Channel[2].Graph = new GraphInfo();
             Stopwatch sw = Stopwatch.StartNew();
-            EnduraNetException e = Assert.Throws<EnduraNetException>(() => ns.Run(() => net.GraphInfoUpdate(ai, 2)));
+            EnduraNetException e = Assert.Throws<EnduraNetException>(() => net.GraphInfoUpdate(ai, 2));
             Assert.True(sw.ElapsedMilliseconds >= BmsConfig.netAdapter.Retry * 200);
             Assert.Equal(Properties.Resources.ErrNetCommRead, e.Message);
             Assert.Null(ai.Channel[2].Graph);
