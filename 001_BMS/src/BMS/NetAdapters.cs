@@ -322,9 +322,8 @@ namespace BMS
                     while (true)
                     {
                         // One signal can stand for several events, because an AutoResetEvent does
-                        // not count sets; each wake handles at most one queued packet, and the
-                        // rest wait for the next signal.
-                        MdnsEvent.WaitOne();
+                        // not count sets; so it waits only when no packet is queued.
+                        if (MdnsQue.Count == 0) MdnsEvent.WaitOne();
 
                         if (MdnsStop == true)
                         {
@@ -439,7 +438,7 @@ namespace BMS
                 //ここはキャッシュが終了を通知されるまで情報を取得して終了する。
                 while (true)
                 {
-                    MdnsEvent.WaitOne();
+                    if (MdnsQue.Count == 0) MdnsEvent.WaitOne();
                     if (MdnsStop == true)
                     {
                         //規定のキャッシュシュ終了
@@ -685,7 +684,7 @@ namespace BMS
                     byte[] bdat;
                     while (true)
                     {
-                        MdnsEvent.WaitOne();
+                        if (MdnsQue.Count == 0) MdnsEvent.WaitOne();
 
                         if (MdnsStop == true)
                         {
@@ -833,7 +832,7 @@ namespace BMS
                     byte[] bdat;
                     while (true)
                     {
-                        MdnsEvent.WaitOne();
+                        if (MdnsQue.Count == 0) MdnsEvent.WaitOne();
 
                         if (MdnsStop == true)
                         {
@@ -977,7 +976,7 @@ namespace BMS
                     byte[] bdat;
                     while (true)
                     {
-                        MdnsEvent.WaitOne();
+                        if (MdnsQue.Count == 0) MdnsEvent.WaitOne();
 
                         if (MdnsStop == true)
                         {
@@ -1120,7 +1119,7 @@ namespace BMS
                     byte[] bdat;
                     while (true)
                     {
-                        MdnsEvent.WaitOne();
+                        if (MdnsQue.Count == 0) MdnsEvent.WaitOne();
 
                         if (MdnsStop == true)
                         {
@@ -1276,7 +1275,7 @@ namespace BMS
                     byte[] bdat;
                     while (true)
                     {
-                        MdnsEvent.WaitOne();
+                        if (MdnsQue.Count == 0) MdnsEvent.WaitOne();
 
                         if (MdnsStop == true)
                         {
