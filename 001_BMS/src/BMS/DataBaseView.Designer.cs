@@ -248,6 +248,7 @@ namespace BMS
             this.coboxModel.FormattingEnabled = true;
             this.coboxModel.Name = "coboxModel";
             this.coboxModel.TextChanged += new System.EventHandler(this.cobox_TextChanged);
+            this.coboxModel.SelectedIndexChanged += new System.EventHandler(this.cobox_TextChanged);
             // 
             // cboxModel
             // 
@@ -270,6 +271,7 @@ namespace BMS
             this.coboxSerialNumber.FormattingEnabled = true;
             this.coboxSerialNumber.Name = "coboxSerialNumber";
             this.coboxSerialNumber.TextChanged += new System.EventHandler(this.cobox_TextChanged);
+            this.coboxSerialNumber.SelectedIndexChanged += new System.EventHandler(this.cobox_TextChanged);
             // 
             // cboxSerialNumber
             // 
@@ -292,6 +294,7 @@ namespace BMS
             this.coboxUserId.FormattingEnabled = true;
             this.coboxUserId.Name = "coboxUserId";
             this.coboxUserId.TextChanged += new System.EventHandler(this.cobox_TextChanged);
+            this.coboxUserId.SelectedIndexChanged += new System.EventHandler(this.cobox_TextChanged);
             // 
             // cboxUserId
             // 
