@@ -362,7 +362,7 @@ namespace BMS.Tests
             ToolStripItem userId = Ui.MenuItem(detail, BmsConst.BatteryUserIdSetup);
             Assert.True(userId.Enabled);
             userId.PerformClick();
-            ui.Until(() => Ui.Find(detail, "lblUserId").Text.TrimEnd('\0') == "NEW1", "the new user ID");
+            ui.Until(() => Ui.Find(detail, "lblUserId").Text == "NEW1", "the new user ID");
         }
 
         static void Tick(DataGridView grid, int row)

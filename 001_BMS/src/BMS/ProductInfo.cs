@@ -858,7 +858,7 @@ namespace BMS
         public string UsreidStr()
         {
             if (UserID[0] == 0) return "";
-            return ASCIIEncoding.ASCII.GetString(UserID);
+            return ASCIIEncoding.ASCII.GetString(UserID).TrimEnd('\0');
         }
 
         // Use to compare order of last memory of use.
