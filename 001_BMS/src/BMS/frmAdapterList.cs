@@ -84,6 +84,15 @@ namespace BMS
             SetRow(t.hostName, model, t.serial, t.chargerName, t);
         }
 
+        /// <summary>
+        /// A failed operation is logged and its message shown.
+        /// </summary>
+        private void ShowError(Exception ex)
+        {
+            TraceLog.Error("frmAdapterList", ex);
+            MessageBox.Show(ex.Message, Resources.NetworkDevices, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
         private ListViewItem SelectedRow
         {
             get { return (lvAdapters.SelectedItems.Count > 0) ? lvAdapters.SelectedItems[0] : null; }
@@ -144,8 +153,7 @@ namespace BMS
             }
             catch (Exception ex)
             {
-                TraceLog.Error("frmAdapterList", ex);
-                MessageBox.Show(ex.Message, Resources.NetworkDevices, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ShowError(ex);
             }
         }
 
@@ -164,8 +172,7 @@ namespace BMS
             }
             catch (Exception ex)
             {
-                TraceLog.Error("frmAdapterList", ex);
-                MessageBox.Show(ex.Message, Resources.NetworkDevices, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ShowError(ex);
             }
         }
 
@@ -187,8 +194,7 @@ namespace BMS
             }
             catch (Exception ex)
             {
-                TraceLog.Error("frmAdapterList", ex);
-                MessageBox.Show(ex.Message, Resources.NetworkDevices, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ShowError(ex);
             }
         }
 
@@ -229,8 +235,7 @@ namespace BMS
             }
             catch (Exception ex)
             {
-                TraceLog.Error("frmAdapterList", ex);
-                MessageBox.Show(ex.Message, Resources.NetworkDevices, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ShowError(ex);
             }
         }
 
@@ -295,8 +300,7 @@ namespace BMS
             }
             catch (Exception ex)
             {
-                TraceLog.Error("frmAdapterList", ex);
-                MessageBox.Show(ex.Message, Resources.NetworkDevices, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ShowError(ex);
             }
         }
 
