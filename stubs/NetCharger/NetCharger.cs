@@ -303,7 +303,7 @@ namespace NetCharger
                     break;
                 case 0x54: Array.Copy(req, 6, c.Info, 36, Math.Min((int)req[6], 16) + 1); break;
                 case 0x3D:
-                    Array.Copy(req, 18, c.Net, 18, 12);
+                    Array.Copy(req, 18, c.Net, 18, 16);
                     c.Net[34] = req[34];
                     break;
                 case 0x39: Array.Copy(req, 6, c.Wifi, 6, 96); break;

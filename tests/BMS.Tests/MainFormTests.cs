@@ -276,7 +276,13 @@ namespace BMS.Tests
         public void ChargerButtonWritesIdsAndDischargeSettingsAndRejectsBadInput()
         {
             UsbChargers(Usb());
-            Start();
+            net = NetNamespace.StartCharger(Net);
+            Start(() =>
+            {
+                RegisterNet();
+                BmsConfig.AttachAdapterSetting(NetHost).channels[0].Id = "NET-1";
+                BmsConfig.AttachAdapterSetting(NetHost).channels[1].Id = "NET-2";
+            });
             ui.Answer(f =>
             {
                 Ui.Type(f, "tBoxDisPowCh1", "50");
@@ -313,6 +319,9 @@ namespace BMS.Tests
             ui.Answer(f => { shown = boxes.Select(x => Ui.Find(f, x).Text).ToArray(); Ui.Click(f, "btnClose"); });
             Ui.Click(Panel("A190624"), "fbtnChgr");
             Assert.Equal(new[] { "25", "11.5", "40", "12.0" }, shown);
+            // The network charger takes the discharge settings and keeps its own channel IDs.
+            Assert.Equal(new[] { "NET-1 25 115", "NET-2 40 120" }, BmsConfig.AttachAdapterSetting(NetHost).channels.Take(2).Select(c => c.Id + " " + c.DisPow + " " + c.EndVol));
+            Assert.StartsWith("NET-2|Complete", Channel(Panel("E2I7001"), 2));
         }
 
         /// <summary>Opens a channel's battery on the detail page, through the progress dialog.</summary>
@@ -438,6 +447,7 @@ namespace BMS.Tests
             PictureBox box = Ui.Find<PictureBox>(graph, "pboxGraph");
             Assert.True(Pixels(box.Image, Color.Red) > 100);
             Assert.Equal(0, Pixels(box.Image, Color.Blue));
+            Assert.Equal("red: Voltage   blue: Current", Ui.Find(graph, "lblLegend").Text);
 
             ToolStripMenuItem current = (ToolStripMenuItem)GraphMenu(box, BmsConst.CurrentCurve);
             current.PerformClick();
@@ -446,11 +456,16 @@ namespace BMS.Tests
             GraphMenu(box, BmsConst.CurrentCurve).PerformClick();
             Assert.Equal(0, Pixels(box.Image, Color.Blue));
 
-            string png = Path.Combine(home, "plot.png"), csv = Path.Combine(home, "graph.csv");
-            ui.Answer(f => Ui.SaveAs(f, png));
+            // Saved as JPEG, the graph keeps the background it has on screen.
+            string jpg = Path.Combine(home, "plot.jpg"), csv = Path.Combine(home, "graph.csv");
+            ui.Answer(f => Ui.SaveAs(f, jpg));
             GraphMenu(box, BmsConst.SavePlot).PerformClick();
-            using (Image saved = Image.FromFile(png))
+            using (Bitmap saved = new Bitmap(jpg))
+            {
                 Assert.Equal(box.Image.Size, saved.Size);
+                Color c = saved.GetPixel(saved.Width / 2, 2);
+                Assert.True(Math.Abs(c.R - box.BackColor.R) + Math.Abs(c.G - box.BackColor.G) + Math.Abs(c.B - box.BackColor.B) < 30, c.ToString());
+            }
             ui.Answer(f => Ui.SaveAs(f, csv));
             GraphMenu(box, BmsConst.SaveData).PerformClick();
             string[] lines = File.ReadAllLines(csv);
@@ -622,9 +637,11 @@ namespace BMS.Tests
                 Ui.Click(f, "btnRead");
                 await Ui.Wait(() => search.Enabled && Ui.Find(f, "tboxIpAddress").Text != "", "the read");
                 read = Texts(f, Settings);
-                Ui.Type(f, "tboxIpAddress", "192.0.2.300");
+                Ui.Type(f, "tboxNetmask", "255.255.255");
                 Ui.Click(f, "btnWrite");
+                Ui.Type(f, "tboxNetmask", "255.255.255.0");
                 Ui.Type(f, "tboxIpAddress", "192.0.2.77");
+                Ui.Type(f, "tboxDns", "192.0.2.60");
                 Ui.Type(f, "tboxName", "Bay 9");
                 Ui.Type(f, "tboxSsid", "lab");
                 Ui.Click(f, "btnWrite");
@@ -640,7 +657,7 @@ namespace BMS.Tests
             Assert.Equal(new[] { NetHost, "ESC-2i", "E2I7001", "Bench 1", "Yes" }, found);
             Assert.Equal(new[] { "Bench 1", "192.0.2.40", "255.255.255.0", "192.0.2.1", "192.0.2.53", "workshop", "secret-1" }, read);
             Assert.Equal("MessageBox " + Resources.NetworkDevices + ": " + Resources.ErrAddressInputError, ui.Seen[1]);
-            Assert.Equal(new[] { "Bay 9", "192.0.2.77", "255.255.255.0", "192.0.2.1", "192.0.2.53", "lab", "secret-1" }, written);
+            Assert.Equal(new[] { "Bay 9", "192.0.2.77", "255.255.255.0", "192.0.2.1", "192.0.2.60", "lab", "secret-1" }, written);
             Assert.Equal("Bay 9    ESC-2i    E2I7001", Ui.Find(Panel("E2I7001"), "fbtnChgr").Text);
 
             // Removed without a search, it leaves the list and the status page.

@@ -236,6 +236,7 @@ log 10
             set.ipaddr = new byte[] { 192, 0, 2, 77 };
             set.netmask = new byte[] { 255, 255, 0, 0 };
             set.geteway = new byte[] { 192, 0, 2, 254 };
+            set.dns = new byte[] { 192, 0, 2, 60 };
             set.dhcp = 1;
             set.ssid = "lab";
             set.password = "pw-2";
@@ -247,7 +248,7 @@ log 10
 
             NetworkSetting back = new NetworkSetting("");
             net.NetworkInofUpdate(Host, back);
-            Assert.Equal("192.0.2.77 255.255.0.0 192.0.2.254 192.0.2.53 1 lab pw-2", Show(back));
+            Assert.Equal("192.0.2.77 255.255.0.0 192.0.2.254 192.0.2.60 1 lab pw-2", Show(back));
             AttachBench();
             Assert.Equal("Bay 9", net.SysInfoUpdate()[0].Name);
         }

@@ -289,7 +289,18 @@ namespace BMS
                             MessageBox.Show(Resources.MessageUnknownFile, Resources.SavePlot, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             return;
                     }
-                    pboxGraph.Image.Save(dlg.FileName, format);
+                    // The image's background is transparent: the box's colour goes under it, as
+                    // on screen, since JPEG keeps no transparency.
+                    Image img = pboxGraph.Image;
+                    using (Bitmap bmp = new Bitmap(img.Width, img.Height))
+                    {
+                        using (Graphics g = Graphics.FromImage(bmp))
+                        {
+                            g.Clear(pboxGraph.BackColor);
+                            g.DrawImage(img, 0, 0, img.Width, img.Height);
+                        }
+                        bmp.Save(dlg.FileName, format);
+                    }
                 }
             }
             catch (Exception x)

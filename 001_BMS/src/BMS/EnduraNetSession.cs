@@ -1562,6 +1562,11 @@ namespace BMS
             req[28] = ns.geteway[2];
             req[29] = ns.geteway[3];
 
+            req[30] = ns.dns[0];
+            req[31] = ns.dns[1];
+            req[32] = ns.dns[2];
+            req[33] = ns.dns[3];
+
             req[34] = ns.dhcp;
 
             Request(req, out res);

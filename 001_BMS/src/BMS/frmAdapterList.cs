@@ -1,6 +1,6 @@
 using System;
+using System.Globalization;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using BMS.Properties;
@@ -240,14 +240,21 @@ namespace BMS
         }
 
         /// <summary>
-        /// The four bytes of an IPv4 address, or null when the text is not one.
+        /// The four bytes of an IPv4 address written as four dot-separated numbers 0-255, or null
+        /// when the text is not one.
         /// </summary>
         private static byte[] Address(string text)
         {
-            IPAddress ip;
-            if (!IPAddress.TryParse(text.Trim(), out ip) || ip.AddressFamily != AddressFamily.InterNetwork)
+            string[] part = text.Trim().Split('.');
+            byte[] addr = new byte[4];
+            if (part.Length != 4)
                 return null;
-            return ip.GetAddressBytes();
+            for (int i = 0; i < 4; i++)
+            {
+                if (!byte.TryParse(part[i], NumberStyles.None, CultureInfo.InvariantCulture, out addr[i]))
+                    return null;
+            }
+            return addr;
         }
 
         private static bool SameBytes(byte[] a, byte[] b)

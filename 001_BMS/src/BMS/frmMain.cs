@@ -582,7 +582,7 @@ namespace BMS {
 					}));
 					for(int i = 0; i < adapter.Count; i++){
 						if(adapter[i].uIndex < 0)
-							NetAdapter.ChannelSetting(adapter[i], csi.ChannelId, csi.DisPow, csi.DisEndVol);
+							NetAdapter.ChannelSetting(adapter[i], Array.ConvertAll(adapter[i].Channel, c => c.ChannelId), csi.DisPow, csi.DisEndVol);
 					}
 					isUpdateAll = true;
 				}

@@ -671,7 +671,7 @@ namespace BMS.Properties {
         }
         
         /// <summary>
-        ///   查閱類似 blue: Voltage   red: Current 的當地語系化字串。
+        ///   查閱類似 red: Voltage   blue: Current 的當地語系化字串。
         /// </summary>
         internal static string LifeTitleBlueRedCurve {
             get {
