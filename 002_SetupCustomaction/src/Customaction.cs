@@ -74,10 +74,10 @@ namespace SetupCustomaction
             try
             {
                 foreach (string s in System.IO.Directory.GetDirectories(
-                    folderPath, "*", System.IO.SearchOption.AllDirectories) )
+                    folderPath, "*", System.IO.SearchOption.TopDirectoryOnly) )
                 {
-                    // AllDirectories also lists nested folders that a recursive delete of their
-                    // parent has already removed. Reaching one of those throws and ends this step.
+                    // Only the top-level subfolders are listed: the recursive delete of each
+                    // takes the folders nested in it.
                     System.IO.Directory.Delete(s, true);
                 }
             }

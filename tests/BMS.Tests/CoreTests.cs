@@ -206,6 +206,17 @@ namespace BMS.Tests
                 Assert.Contains("Commit: firewall rule \"BMS\" asked for /tmp/bms-install/BMS.exe", output);
                 Assert.Contains("Uninstall:", output);
             }
+
+            // Removing a folder takes its nested folders and files, then the folder itself.
+            string root = Path.Combine(TestEnv.Home, "install-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(root, "a", "b", "c"));
+            File.WriteAllText(Path.Combine(root, "a", "b", "x.txt"), "x");
+            File.WriteAllText(Path.Combine(root, "y.txt"), "y");
+            var remove = typeof(SetupCustomaction.Customaction).GetMethod("folderRemove", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            // A failing step would wait on its message box; the wait ends the test instead.
+            var removing = System.Threading.Tasks.Task.Run(() => remove.Invoke(new SetupCustomaction.Customaction(), new object[] { root }));
+            Assert.True(removing.Wait(20000));
+            Assert.False(Directory.Exists(root));
         }
     }
 }
