@@ -61,6 +61,7 @@ namespace BMS
         /// </summary>
         private void InitializeContextMenu()
         {
+            contextMenu?.Dispose();
             contextMenu = new ContextMenuStrip();
 
             ToolStripMenuItem t = new ToolStripMenuItem();

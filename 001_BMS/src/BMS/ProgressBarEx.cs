@@ -99,10 +99,10 @@ namespace BMS
 
                     //メーター部分の四角
                     backRect.Inflate(new Size(-2, -2));
-                    //現在値×100/最大値
-                    backRect.Width = (int)(backRect.Width * ((double)this.Value / (double)this.Maximum));
+                    //(現在値-最小値)/(最大値-最小値)
+                    backRect.Width = (int)(backRect.Width * ((double)(this.Value - this.Minimum) / (double)(this.Maximum - this.Minimum)));
                     // A zero-width gradient rectangle is rejected by LinearGradientBrush, so at
-                    // Value 0 a 1-pixel sliver is drawn instead.
+                    // Value Minimum a 1-pixel sliver is drawn instead.
                     if (backRect.Width == 0)
                     {
                         backRect.Width = 1;
