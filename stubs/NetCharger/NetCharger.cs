@@ -17,6 +17,7 @@
 //   address A         address it listens on and announces (default 127.0.0.1)
 //   serial S, product N, version H.L, name TEXT
 //   ip A, netmask A, gateway A, dns A, dhcp 0|1, ssid TEXT, password TEXT
+//   busy N            the first N clock writes (0x35, 0x44) answer an error, as a busy charger
 //   channel           starts the charger's next channel (0, 1, ...); the keys below are its own
 //   mode N, sub N     status bytes 28 and 29 of 0x1B: 1 wait, 2 charge, 3 BMS charge, 4 BMS
 //                     discharge, 5 BMS last charge, 6 complete; sub counts only with mode 1
@@ -56,6 +57,7 @@ namespace NetCharger
         public byte[] Info = new byte[54];
         public byte[] Net = new byte[56];
         public byte[] Wifi = new byte[102];
+        public int Busy;
         public List<Channel> Channels = new List<Channel>();
     }
 
@@ -153,6 +155,7 @@ namespace NetCharger
                 case "dhcp": c.Net[34] = byte.Parse(rest); break;
                 case "ssid": Encoding.ASCII.GetBytes(rest, 0, Math.Min(rest.Length, 31), c.Wifi, 6); break;
                 case "password": Encoding.ASCII.GetBytes(rest, 0, Math.Min(rest.Length, 63), c.Wifi, 38); break;
+                case "busy": c.Busy = int.Parse(rest); break;
                 default: throw new InvalidDataException("unknown charger key " + key);
             }
         }
@@ -313,6 +316,12 @@ namespace NetCharger
                     break;
                 case 0x35:
                 case 0x44:
+                    if (c.Busy > 0)
+                    {
+                        c.Busy--;
+                        r[0] = 1;
+                    }
+                    break;
                 case 0x4E:
                     break;
                 default:

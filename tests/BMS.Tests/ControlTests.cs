@@ -58,6 +58,19 @@ namespace BMS.Tests
             Assert.Equal(0, gi.Compare(back, 3));
             Assert.Equal(("USB-TEST", 1, 12.5, 32), (back.hostName, back.channel, back.load, back.capacity));
             Assert.Null(GraphCache.GetGraph("USB-TEST", 2));
+
+            // Where the decimal separator is a comma, the load comes back whole.
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                GraphCache.Save(gi);
+                Assert.Equal(12.5, GraphCache.GetGraph("USB-TEST", 1).load);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

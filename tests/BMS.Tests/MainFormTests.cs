@@ -197,6 +197,8 @@ namespace BMS.Tests
             Assert.Equal("Bench 1    ESC-2i    E2I7001", Ui.Find(n, "fbtnChgr").Text);
             Assert.Equal("1|Charging|IPL-98|61Wh|----", Channel(n, 1));
             Assert.Equal("2|Complete|IPL-150|148Wh|----", Channel(n, 2));
+            // The first update's second USB pass reads the batteries whole.
+            Assert.Equal(142, main.Adapter["16.41190623"].Channel[0].Battery.Cyc);
 
             // The update button reads the chargers again.
             UsbChargers(Usb().Replace("4E @11 10 00 01", "4E @11 20 00 01"));
@@ -209,8 +211,15 @@ namespace BMS.Tests
             auto.Checked = true;
             Assert.Equal(Resources.StatusAuto, Ui.Find(main, "lblStatus").Text);
             UsbChargers(Usb());
-            ((Timer)typeof(frmMain).GetField("UpdateTimer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main)).Interval = 100;
+            Timer timer = (Timer)typeof(frmMain).GetField("UpdateTimer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main);
+            timer.Interval = 100;
             ui.Until(() => Channel(Panel("A190623"), 1).StartsWith("BAY-1|Charging"), "the timer's update");
+            // While the update button's update runs, the timer is off.
+            Ui.Click(main, "fbtnUpdateData");
+            Assert.True(main.UpdateRunning);
+            Assert.False(timer.Enabled);
+            WaitUpdated("the update button's update with the timer on");
+            Assert.True(timer.Enabled);
 
             // The menu opens the auto-update settings, here switching it off, and the device list.
             Control view = Ui.Find(main, "chgrStatusView");
@@ -322,6 +331,21 @@ namespace BMS.Tests
             // The network charger takes the discharge settings and keeps its own channel IDs.
             Assert.Equal(new[] { "NET-1 25 115", "NET-2 40 120" }, BmsConfig.AttachAdapterSetting(NetHost).channels.Take(2).Select(c => c.Id + " " + c.DisPow + " " + c.EndVol));
             Assert.StartsWith("NET-2|Complete", Channel(Panel("E2I7001"), 2));
+
+            // A network charger still shown, whose setting file is gone, gets a new one.
+            BmsConfig.RemoveAdapterSetting(NetHost);
+            int seen = ui.Seen.Count;
+            ui.Answer(f =>
+            {
+                Ui.Type(f, "tBoxChgrId", "BENCH-2");
+                Ui.Type(f, "tBoxChIdCh1", "NET-9");
+                Ui.Click(f, "btnSetup");
+            });
+            Ui.Click(Panel("E2I7001"), "fbtnChgr");
+            WaitUpdated("the network charger's setting");
+            Assert.Equal(seen + 1, ui.Seen.Count);
+            Assert.Equal("NET-9", BmsConfig.AttachAdapterSetting(NetHost).channels[0].Id);
+            Assert.Equal("BENCH-2    ESC-2i    E2I7001", Ui.Find(Panel("E2I7001"), "fbtnChgr").Text);
         }
 
         /// <summary>Opens a channel's battery on the detail page, through the progress dialog.</summary>
@@ -487,12 +511,13 @@ namespace BMS.Tests
             return box.ContextMenuStrip.Items[name];
         }
 
-        void Seed(string model, string serial, string user, int cycles, string graphFile = "")
+        void Seed(string model, string serial, string user, int cycles, string graphFile = "", int capacity = 0, int daysAgo = 0)
         {
             DateTime now = DateTime.Now;
             BmsDatabase.InertBatteryDetailRecord(new BatteryDetail { BatteryModel = model, SerialNumber = serial, BatteryUserId = user, LotNumber = "L",
                 NumberOfCycles = cycles, FfcDate = now, Cr1Date = now, Cr2Date = now, Cr3Date = now, Dr1Date = now, Dr2Date = now, Dr3Date = now, HighLoadDate = now,
-                LowTempDate = now, HighTempDate = now, OverDischargeDate = now, DateOfRecord = now, DischargeDataFileName = graphFile });
+                LowTempDate = now, HighTempDate = now, OverDischargeDate = now, DateOfRecord = now.AddDays(-daysAgo), DischargeDataFileName = graphFile,
+                LastDischargeCapacity = capacity });
         }
 
         static string[] Rows(DataGridView grid)
@@ -508,6 +533,7 @@ namespace BMS.Tests
             {
                 Seed("IPL-98", "I1", "", 209);
                 Seed("IPL-98", "I2", "", 12);
+                Seed("DUO-C98", "D1", "U7", 140, "", 300, 1);
                 Seed("DUO-C98", "D1", "U7", 142);
             });
             Ui.Click(main, "fbtnDatabase");
@@ -534,7 +560,15 @@ namespace BMS.Tests
             Control detail = Ui.Find(main, "batteryDetailView");
             Assert.True(detail.Visible);
             Assert.Equal(new[] { "DUO-C98", "D1", "U7", "142" }, Texts(detail, "lblModel", "lblSerial", "lblUserId", "lblNumberOfCycles"));
-            Assert.Equal(1, Ui.Find<DataGridView>(detail, "dgvRecordList").RowCount);
+            Assert.Equal(2, Ui.Find<DataGridView>(detail, "dgvRecordList").RowCount);
+
+            // Found by its last discharge, the older record is the one the detail page shows.
+            Ui.Click(main, "fbtnDatabase");
+            Ui.Type(db, "ltboxRemainCapacity", "10");
+            Ui.Click(db, "fbtnSearch");
+            Assert.Equal(new[] { "D1 U7" }, Rows(list));
+            Ui.Raise(list, "OnCellDoubleClick", new DataGridViewCellEventArgs(1, 0));
+            Assert.Equal("140", Ui.Find(detail, "lblNumberOfCycles").Text);
         }
 
         [Fact]

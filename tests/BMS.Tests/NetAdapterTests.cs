@@ -102,7 +102,7 @@ log 10
         [Fact]
         public void SysInfoUpdateReadsTheChargersThatHaveASettingFile()
         {
-            Serve(Bench + "charger esc2i-0002\naddress 127.0.0.2\nproduct 77\nchannel\n");
+            Serve(Bench.Replace("name Bench 1\n", "name Bench 1\nbusy 1\n") + "charger esc2i-0002\naddress 127.0.0.2\nproduct 77\nchannel\n");
             AttachBench();
             BmsConfig.AttachAdapterSetting("esc2i-0002", "X", "X1", "---", 1);
             ChannelSetting cs = BmsConfig.AttachAdapterSetting(Host).channels[1];
@@ -134,6 +134,10 @@ log 10
                 c0.Battery.Rcap, c0.Battery.Cyc, c0.Battery.HiTemp.itemp.temp, c0.Battery.vcells[0].vmax));
             Assert.Equal("SB7731 DUO-C98 93 68 7", string.Format("{0} {1} {2} {3} {4}", c1.Battery.SerialStr(), c1.Battery.ModelName,
                 c1.Battery.Rcap, c1.Battery.NominalCap, c1.TimeLeft));
+
+            // Setting the clock, refused once by the busy charger, is retried; the charger is
+            // listed once.
+            Assert.Single(net.SysInfoUpdate(true));
         }
 
         [Fact]
@@ -310,18 +314,55 @@ log 10
                 (1, 3, _VmcStat.Charge, false), (1, 6, _VmcStat.Charge, false), (1, 7, _VmcStat.Wait, false),
                 (1, 9, _VmcStat.Complite, false), (2, 9, _VmcStat.Charge, false) };
             Serve("charger " + Host + "\n" + string.Concat(table.Select(r => string.Format("channel\nmode {0}\nsub {1}\n", r.Item1, r.Item2))));
-            using (EnduraNetSession s = new EnduraNetSession(2000))
-            {
-                s.Open("127.0.0.1", 57423);
-                var got = table.Select((r, ch) =>
+            // Directly, then with each reply's header split over two reads.
+            foreach (int port in new[] { 57423, SplittingRelay() })
+                using (EnduraNetSession s = new EnduraNetSession(2000))
                 {
-                    ChannelInfo ci = new ChannelInfo();
-                    s.SelectChannel((byte)ch);
-                    s.ChannelStatusRead(ci);
-                    return (r.Item1, r.Item2, ci.VmcStat, ci.IsBmsRec);
-                }).ToArray();
-                Assert.Equal(table, got);
-            }
+                    s.Open("127.0.0.1", port);
+                    var got = table.Select((r, ch) =>
+                    {
+                        ChannelInfo ci = new ChannelInfo();
+                        s.SelectChannel((byte)ch);
+                        s.ChannelStatusRead(ci);
+                        return (r.Item1, r.Item2, ci.VmcStat, ci.IsBmsRec);
+                    }).ToArray();
+                    Assert.Equal(table, got);
+                }
+        }
+
+        /// <summary>
+        /// Relays one session to the charger stand-in, passing each reply on as its first three
+        /// bytes and, a moment later, the rest. Returns its port.
+        /// </summary>
+        static int SplittingRelay()
+        {
+            System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            Task.Run(() =>
+            {
+                using (System.Net.Sockets.TcpClient client = l.AcceptTcpClient())
+                using (System.Net.Sockets.TcpClient charger = new System.Net.Sockets.TcpClient("127.0.0.1", 57423))
+                {
+                    l.Stop();
+                    client.NoDelay = true;
+                    System.Net.Sockets.NetworkStream c = client.GetStream(), ch = charger.GetStream();
+                    Task.Run(() =>
+                    {
+                        c.CopyTo(ch);
+                        charger.Client.Shutdown(System.Net.Sockets.SocketShutdown.Send);
+                    });
+                    byte[] buf = new byte[4096];
+                    int n;
+                    while ((n = ch.Read(buf, 0, buf.Length)) > 0)
+                    {
+                        c.Write(buf, 0, Math.Min(n, 3));
+                        System.Threading.Thread.Sleep(30);
+                        if (n > 3)
+                            c.Write(buf, 3, n - 3);
+                    }
+                }
+            });
+            return ((IPEndPoint)l.LocalEndpoint).Port;
         }
 
         [Fact]

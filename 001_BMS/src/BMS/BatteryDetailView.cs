@@ -226,7 +226,7 @@ namespace BMS
 
             cellStyleSub = new DataGridViewCellStyle();
             cellStyleSub.BackColor = Color.LightSteelBlue;
-            cellStyleMain.Font = new Font("Arial", 9.0F);
+            cellStyleSub.Font = new Font("Arial", 9.0F);
 
 
             dgvRecordList.DefaultCellStyle = cellStyleDefault;
@@ -853,17 +853,19 @@ namespace BMS
             List<BatteryDetail> list = BmsDatabase.GetBatteryDetailRecords("BatteryModel='" + SqlText(model) + "' AND SerialNumber='" + SqlText(serial) + "' ORDER BY DateOfRecord DESC");
 
             int curindex = RecordListUpdate(list, rid);
+            // The requested record's row, kept across the sort below, which moves the rows.
+            DataGridViewRow currow = (curindex >= 0) ? dgvRecordList.Rows[curindex] : null;
 
             if (dgvRecordList.Rows.Count > 0)
             {
                 dgvRecordList.Sort(dgvRecordList.Columns["DateOfRecord"], System.ComponentModel.ListSortDirection.Descending);
             }
 
-            // The grid is now sorted newest first, so row 0 holds the newest record. curindex only
-            // decides whether any row gets selected.
-            if (curindex >= 0)
+            // The grid is now sorted newest first; the requested record is selected wherever it
+            // now stands.
+            if (currow != null)
             {
-                dgvRecordList.CurrentCell = dgvRecordList[1, 0];
+                dgvRecordList.CurrentCell = dgvRecordList[1, currow.Index];
             }
 
             // Kept so the Reset button can reload this same list.

@@ -333,23 +333,25 @@ namespace BMS
 					try {
 						tmpAdps = ReadAdpSetting(tmpFile);
 						tmpAdps.FileName = tmpFile;
+						if (tmpAdps != null) {
+							// Old files are stamped as version 2 and rewritten to their own path, with
+							// no other field converted.
+							if (tmpAdps.cVer != 2) {
+								tmpAdps.cVer = 2; // Version Update
+								SaveAdapterSetting(tmpAdps);
+								TraceLog.Info("BmsConfig", "update " + tmpFile + " v2.");
+							}
+							if (tmpAdps.type == 0) {
+								string key = string.Format("{0}.{1}", tmpAdps.ModelName, tmpAdps.Serial);
+								usbAdapterSettings[key] = tmpAdps;
+							} else if (tmpAdps.type == 1) {
+								netAdapterSettings[tmpAdps.HostName] = tmpAdps;
+							}
+						}
 					} catch (Exception e) {
+						// A file that fails to read, save or register is logged and skipped; the
+						// files after it are still read.
 						TraceLog.Error("BmsConfig", e);
-					}
-					if (tmpAdps != null) {
-						// Old files are stamped as version 2 and rewritten to their own path, with
-						// no other field converted.
-						if (tmpAdps.cVer != 2) {
-							tmpAdps.cVer = 2; // Version Update
-							SaveAdapterSetting(tmpAdps);
-							TraceLog.Info("BmsConfig", "update " + tmpFile + " v2.");
-						}
-						if (tmpAdps.type == 0) {
-							string key = string.Format("{0}.{1}", tmpAdps.ModelName, tmpAdps.Serial);
-							usbAdapterSettings[key] = tmpAdps;
-						} else if (tmpAdps.type == 1) {
-							netAdapterSettings[tmpAdps.HostName] = tmpAdps;
-						}
 					}
 				}
 			} catch {
@@ -508,8 +510,9 @@ namespace BMS
 			return tmpAdps;
 		}
 		/// <summary>
-		/// Returns the stored settings for a network charger, keyed by host name but saved under a
-		/// "Model.Serial" file name. The id argument is not stored.
+		/// Returns the stored settings for a network charger, keyed by host name and saved under a
+		/// "HostName" file name, apart from a USB charger's "Model.Serial" one. The id argument is
+		/// not stored.
 		/// </summary>
 		public static AdapterSetting AttachAdapterSetting(string hname, string model, string serial, string id, UInt16 maxch)
 		{
@@ -521,7 +524,7 @@ namespace BMS
 				// create File & setting
 				tmpAdps = new AdapterSetting(hname, model, serial, maxch);
 				// file name Gen.
-				string file = string.Format("{0}\\{1}.{2}.Setting.xml", AdaptersSettingPath, model, serial);
+				string file = string.Format("{0}\\{1}.Setting.xml", AdaptersSettingPath, hname);
 				tmpAdps.FileName = file;
 				SaveAdpSettings(file, tmpAdps);
 				netAdapterSettings[hname] = tmpAdps;

@@ -201,6 +201,7 @@ public partial class DataBaseView : UserControl
 		dgvBatteryList.Columns[BmsConst.LastDischargeCapacity].HeaderCell.SortGlyphDirection = SortOrder.None;
 		dgvBatteryList.Columns[BmsConst.LastDischargeDuration].HeaderCell.SortGlyphDirection = SortOrder.None;
 		dgvBatteryList.Columns[BmsConst.LastDischargeLoad].HeaderCell.SortGlyphDirection = SortOrder.None;
+		dgvBatteryList.Columns[BmsConst.DaysSinceFirstFullCharge].HeaderCell.SortGlyphDirection = SortOrder.None;
 		dgvBatteryList.Columns[BmsConst.NumberOfOverDischarge].HeaderCell.SortGlyphDirection = SortOrder.None;
 		dgvBatteryList.Columns[BmsConst.NumberOfHighLoads].HeaderCell.SortGlyphDirection = SortOrder.None;
 		dgvBatteryList.Columns[BmsConst.LengthOfInactivity].HeaderCell.SortGlyphDirection = SortOrder.None;

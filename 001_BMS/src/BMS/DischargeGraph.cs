@@ -204,7 +204,8 @@ namespace BMS
                 cx += x_step;
             }
 
-            points[gi.rec_count] = new Point((int)cx, t_margin + g_height);
+            // The fill drops to the baseline under the last sample, where the curve ends.
+            points[gi.rec_count] = new Point(points[gi.rec_count - 1].X, t_margin + g_height);
             points[gi.rec_count + 1] = new Point(l_margin, t_margin + g_height);
 
             using (SolidBrush fillBrush = new SolidBrush(brushColor))
@@ -368,9 +369,12 @@ namespace BMS
                 if (currentCurve && mainGrpInfo.rec_count > 1)
                     withCur = true;
             }
-            // A fresh bitmap is built for every redraw; GetPointValue reads its pixels.
+            // A fresh bitmap is built for every redraw; GetPointValue reads its pixels. The one
+            // it replaces is released once the box shows the new one.
+            Bitmap oldBmp = GraphBmp;
             GraphBmp = new Bitmap(pictureBox.Width, pictureBox.Height);
             pictureBox.Image = GraphBmp;
+            oldBmp?.Dispose();
             using (Graphics g = Graphics.FromImage(pictureBox.Image))
             {
                 g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;

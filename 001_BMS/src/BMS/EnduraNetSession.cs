@@ -178,19 +178,20 @@ namespace BMS
                         if (bytesRead == 0)
                             break;
 
-                        // The header sits at the start of rBuff only on the first read, so the
-                        // expected size is taken there and is not updated afterwards.
+                        ms.Write(this.rBuff, 0, bytesRead);
+
+                        // The header may come over more than one read, so the expected size is
+                        // taken from the bytes gathered once all six are there, and is not
+                        // updated afterwards.
                         if (length == 0)
                         {
-                            if (bytesRead >= 6)
+                            if (ms.Length >= 6)
                             {
-                                length = cbuf.GetWord(this.rBuff, 4);
+                                length = cbuf.GetWord(ms.GetBuffer(), 4);
                                 length += 6;
                             }
                         }
-
-                        ms.Write(this.rBuff, 0, bytesRead);
-                    } while (length > ms.Length);
+                    } while ((length == 0) || (length > ms.Length));
 
                     res = ms.ToArray();
                 }

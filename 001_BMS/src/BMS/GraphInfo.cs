@@ -114,8 +114,7 @@ namespace BMS
         /// </summary>
         public void WriteCsvFile(string filePath)
         {
-            // Written as Shift-JIS but read with the system default encoding. The two only agree
-            // where that is the default.
+            // Written as Shift-JIS, the encoding ReadCsvFile reads.
             using (StreamWriter file = new StreamWriter(filePath, false, System.Text.Encoding.GetEncoding("shift_jis")))
             {
                 file.WriteLine("R2");
@@ -128,7 +127,9 @@ namespace BMS
                 file.WriteLine(string.Format("FFCdate, {0}", ffcdate.date));
                 file.WriteLine(string.Format("InitialCap, {0}", initialCap));
                 file.WriteLine(string.Format("Version, {0}, {1}", VersionH,VersionL));
-                file.WriteLine("Load, " + LoadToStr(""));
+                // The load is written with a decimal point whatever the culture, so a decimal comma
+                // does not split it into two fields.
+                file.WriteLine("Load, " + load.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture));
                 file.WriteLine(string.Format("Capacity, {0}", capacity));
                 file.WriteLine(string.Format("DataCount, {0}", rec_count));
                 file.WriteLine(string.Format("Interval, {0}", interval));
@@ -184,7 +185,7 @@ namespace BMS
                 VersionL = byte.Parse(arr[2]);
             }
             arr = csvParser.ReadFields();
-            load = Double.Parse(arr[1]);
+            load = Double.Parse(arr[1], System.Globalization.CultureInfo.InvariantCulture);
             arr = csvParser.ReadFields();
             capacity = Int32.Parse(arr[1]);
             arr = csvParser.ReadFields();
@@ -268,7 +269,7 @@ namespace BMS
             bool ret = false;
             try
             {
-                using (TextFieldParser csvParser = new TextFieldParser(filePath, System.Text.Encoding.Default))
+                using (TextFieldParser csvParser = new TextFieldParser(filePath, System.Text.Encoding.GetEncoding("shift_jis")))
                 {
                     csvParser.CommentTokens = new string[] { "#" };
                     csvParser.SetDelimiters(new string[] { "," });

@@ -489,8 +489,9 @@ namespace BMS
                                                 SysInfoRead(ens, target, ai);
                                                 // The adapter is added before the clock writes, so a
                                                 // later failure in TimezoneWrite or DaytimeWrite
-                                                // leads to a retry that can add the same AdapterInfo
-                                                // again.
+                                                // leads to a retry that finds it added already; it
+                                                // is taken out first, so it is listed once.
+                                                alist.Remove(ai);
                                                 alist.Add(ai);
                                                 if (daytimeSetting)
                                                 {

@@ -95,6 +95,7 @@ namespace BMS
                         // This fill goes straight to the screen; the bitmap drawn later covers it
                         // wherever the bitmap is not transparent.
                         e.Graphics.FillRectangle(b, 0, 0, this.Width, this.Height);
+                        b.Dispose();
                     }
 
                     //メーター部分の四角
@@ -113,6 +114,7 @@ namespace BMS
                     // The meter starts at (2,2) to match the -2 inflate, so a 2-pixel gap is left
                     // inside the frame.
                     g.FillRectangle(gb, 2, 2, backRect.Width, backRect.Height);
+                    gb.Dispose();
 
                     // The off-screen image is copied in a single step so the frame can be drawn on
                     // top of it afterwards.
@@ -122,6 +124,7 @@ namespace BMS
                     Pen p = new Pen(borderColor, 1);
                     // Width-1 and Height-1 keep the 1-pixel border inside the client area.
                     e.Graphics.DrawRectangle(p, 0, 0, this.Width - 1, this.Height - 1);
+                    p.Dispose();
 
                     ig.Dispose();
 

@@ -67,7 +67,17 @@ namespace BMS
             EdrUsb = OpenEdrUsb(ai.uIndex);
             if (EdrUsb != null)
             {
-                byte[] rbuf = EdrUsb.ReadCmd(0x40, 0, 0, 18);
+                byte[] rbuf;
+                try
+                {
+                    rbuf = EdrUsb.ReadCmd(0x40, 0, 0, 18);
+                }
+                catch
+                {
+                    // The handle is closed before the error goes on, as after a mismatch below.
+                    EdrUsb.Close();
+                    throw;
+                }
                 // The reply is assumed to carry four bytes of header before the data: byte 4 is
                 // the product ID and bytes 18 to 21 are the serial, the same layout SysInfoRead
                 // parses.
@@ -89,7 +99,16 @@ namespace BMS
                 if (EdrUsb == null)
                     break;
 
-                byte[] rbuf = EdrUsb.ReadCmd(0x40, 0, 0, 18);
+                byte[] rbuf;
+                try
+                {
+                    rbuf = EdrUsb.ReadCmd(0x40, 0, 0, 18);
+                }
+                catch
+                {
+                    EdrUsb.Close();
+                    throw;
+                }
                 if (IsCurrentAdapter(ai, rbuf[4], rbuf[18], rbuf[19], rbuf[20], rbuf[21]))
                 {
                     return EdrUsb;
@@ -188,11 +207,12 @@ namespace BMS
             rbuf = EdrUsb.ReadCmd(0x81, 0, 20, 1);
             byte pid = rbuf[4];
             // A product ID of 0 means no digital battery, so the channel is marked as having none
-            // and its cell data is dropped.
+            // and its cell data and product ID are dropped.
             if (pid == 0)
             {
                 ai.Channel[ch].Vmt = 0;
                 ai.Channel[ch].Battery.vcells = null;
+                bInfo.Pid = 0;
                 return;
             }
             string str;

@@ -13,7 +13,7 @@ namespace BMS
         /// </summary>
         AdapterInfo ChgrInfo;
         /// <summary>
-        /// This stays null when no adapter setting is found.
+        /// Found or, the first time, created for this charger.
         /// </summary>
         AdapterSetting AdpSetting;
         public ChgrSettingInfo ChargerSetting;
@@ -218,7 +218,7 @@ namespace BMS
             tBoxVer.Visible = false;
             lblVer.Visible = false;
 
-            // This placeholder stays in the box when no adapter setting is found.
+            // A placeholder: both lookups below give an adapter setting, whose ID replaces it.
             string WrkId = "----";
 
             // A non-negative uIndex selects lookup by model and serial. Otherwise the lookup uses
@@ -229,7 +229,7 @@ namespace BMS
             }
             else
             {                           /* ネットワーク対応のときは、ホスト名から構成ファイルを作成する*/
-                AdpSetting = BmsConfig.AttachAdapterSetting(ai.hostName);
+                AdpSetting = BmsConfig.AttachAdapterSetting(ai.hostName, ai.ModelName, ai.SerialStr(), ai.Name, ai.MaxChannel);
             }
             if (AdpSetting != null)
             {

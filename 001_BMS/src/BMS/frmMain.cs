@@ -204,7 +204,7 @@ namespace BMS {
 			UpdateRunning = true;
 			try {
 				// With an empty cache, the first USB read passes false so the first screen fills
-				// sooner. A second USB pass follows below.
+				// sooner. A second USB pass, reading all, follows below.
 				bool usbReadAll = true;
 				if(Adapter.Count == 0)
 					usbReadAll = false;
@@ -246,13 +246,13 @@ namespace BMS {
 				onViewupdate?.Invoke();
 
 				// Only on the first fill, and only if some USB adapter answered, USB is read again
-				// and the cache rebuilt.
+				// in full and the cache rebuilt.
 				if(usbReadAll == false) {
 					if(uai.Length != 0) {
 						utask = Task.Run(() => {
 							lock(UsbAdapter.ifLock) {
 								try {
-									return UsbAdapter.SysInfoUpdate(usbReadAll);
+									return UsbAdapter.SysInfoUpdate(true);
 								}
 								catch(Exception ex) {
 									TraceLog.Error("frmMain", ex);
@@ -653,6 +653,8 @@ namespace BMS {
 			if (UpdateRunning)
 				return;
 			try {
+				// Stopped so that no timer update starts while this one runs.
+				UpdateTimerStop();
 				chgrStatusView.StatusString = Properties.Resources.StatusUpdating;
 				await AdapterUpdate();
 			}

@@ -72,24 +72,36 @@ namespace VALNORIX.EnduraDevice
                 Array.Copy(es.buff, rcvBuff, rcv);
                 es.onRecv(rcvBuff);
             }
-            s.BeginReceive(es.buff, 0, es.buff.Length, SocketFlags.None, new AsyncCallback(OnmDnsReceive), es);
+            try {
+                s.BeginReceive(es.buff, 0, es.buff.Length, SocketFlags.None, new AsyncCallback(OnmDnsReceive), es);
+            }
+            catch (ObjectDisposedException) {
+                // closeBrowse closed the socket after EndReceive, which also ends this loop.
+            }
         }
 
         Socket createSocket(int ifindex)
         {
             Socket sock = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-            // ReuseAddress lets several sockets, one per interface, bind the same port 5353
-            // alongside other mDNS listeners.
-            sock.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
-            // This option takes the interface index in network byte order, hence
-            // HostToNetworkOrder.
-            sock.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastInterface, IPAddress.HostToNetworkOrder(ifindex));
-            sock.MulticastLoopback = false;
-            sock.Bind(new IPEndPoint(IPAddress.Any, 5353));
-            IPAddress mDnsIP = IPAddress.Parse("224.0.0.251");
-            sock.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, new MulticastOption(mDnsIP, ifindex));
-            // TTL 1 keeps queries on the local link, as mDNS requires.
-            sock.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastTimeToLive, 1);
+            try {
+                // ReuseAddress lets several sockets, one per interface, bind the same port 5353
+                // alongside other mDNS listeners.
+                sock.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+                // This option takes the interface index in network byte order, hence
+                // HostToNetworkOrder.
+                sock.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastInterface, IPAddress.HostToNetworkOrder(ifindex));
+                sock.MulticastLoopback = false;
+                sock.Bind(new IPEndPoint(IPAddress.Any, 5353));
+                IPAddress mDnsIP = IPAddress.Parse("224.0.0.251");
+                sock.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, new MulticastOption(mDnsIP, ifindex));
+                // TTL 1 keeps queries on the local link, as mDNS requires.
+                sock.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastTimeToLive, 1);
+            }
+            catch {
+                // A socket that fails to set up is not in socList, so closeBrowse would not close it.
+                sock.Close();
+                throw;
+            }
             return sock;
         }
 
