@@ -188,7 +188,7 @@ namespace BMS.Tests
         }
 
         [Fact]
-        public void InstallerExampleRunsTheCustomActionToTheFirewall()
+        public async System.Threading.Tasks.Task InstallerExampleRunsTheCustomActionToTheFirewall()
         {
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "InstallExample.exe");
             var psi = new ProcessStartInfo("mono", "\"" + exe + "\" /tmp/bms-install")
@@ -215,7 +215,7 @@ namespace BMS.Tests
             var remove = typeof(SetupCustomaction.Customaction).GetMethod("folderRemove", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
             // A failing step would wait on its message box; the wait ends the test instead.
             var removing = System.Threading.Tasks.Task.Run(() => remove.Invoke(new SetupCustomaction.Customaction(), new object[] { root }));
-            Assert.True(removing.Wait(20000));
+            Assert.Same(removing, await System.Threading.Tasks.Task.WhenAny(removing, System.Threading.Tasks.Task.Delay(20000)));
             Assert.False(Directory.Exists(root));
         }
     }
