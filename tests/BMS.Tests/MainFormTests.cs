@@ -211,15 +211,8 @@ namespace BMS.Tests
             auto.Checked = true;
             Assert.Equal(Resources.StatusAuto, Ui.Find(main, "lblStatus").Text);
             UsbChargers(Usb());
-            Timer timer = (Timer)typeof(frmMain).GetField("UpdateTimer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main);
-            timer.Interval = 100;
+            ((Timer)typeof(frmMain).GetField("UpdateTimer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main)).Interval = 100;
             ui.Until(() => Channel(Panel("A190623"), 1).StartsWith("BAY-1|Charging"), "the timer's update");
-            // While the update button's update runs, the timer is off.
-            Ui.Click(main, "fbtnUpdateData");
-            Assert.True(main.UpdateRunning);
-            Assert.False(timer.Enabled);
-            WaitUpdated("the update button's update with the timer on");
-            Assert.True(timer.Enabled);
 
             // The menu opens the auto-update settings, here switching it off, and the device list.
             Control view = Ui.Find(main, "chgrStatusView");

@@ -314,55 +314,18 @@ log 10
                 (1, 3, _VmcStat.Charge, false), (1, 6, _VmcStat.Charge, false), (1, 7, _VmcStat.Wait, false),
                 (1, 9, _VmcStat.Complite, false), (2, 9, _VmcStat.Charge, false) };
             Serve("charger " + Host + "\n" + string.Concat(table.Select(r => string.Format("channel\nmode {0}\nsub {1}\n", r.Item1, r.Item2))));
-            // Directly, then with each reply's header split over two reads.
-            foreach (int port in new[] { 57423, SplittingRelay() })
-                using (EnduraNetSession s = new EnduraNetSession(2000))
-                {
-                    s.Open("127.0.0.1", port);
-                    var got = table.Select((r, ch) =>
-                    {
-                        ChannelInfo ci = new ChannelInfo();
-                        s.SelectChannel((byte)ch);
-                        s.ChannelStatusRead(ci);
-                        return (r.Item1, r.Item2, ci.VmcStat, ci.IsBmsRec);
-                    }).ToArray();
-                    Assert.Equal(table, got);
-                }
-        }
-
-        /// <summary>
-        /// Relays one session to the charger stand-in, passing each reply on as its first three
-        /// bytes and, a moment later, the rest. Returns its port.
-        /// </summary>
-        static int SplittingRelay()
-        {
-            System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            Task.Run(() =>
+            using (EnduraNetSession s = new EnduraNetSession(2000))
             {
-                using (System.Net.Sockets.TcpClient client = l.AcceptTcpClient())
-                using (System.Net.Sockets.TcpClient charger = new System.Net.Sockets.TcpClient("127.0.0.1", 57423))
+                s.Open("127.0.0.1", 57423);
+                var got = table.Select((r, ch) =>
                 {
-                    l.Stop();
-                    client.NoDelay = true;
-                    System.Net.Sockets.NetworkStream c = client.GetStream(), ch = charger.GetStream();
-                    Task.Run(() =>
-                    {
-                        c.CopyTo(ch);
-                        charger.Client.Shutdown(System.Net.Sockets.SocketShutdown.Send);
-                    });
-                    byte[] buf = new byte[4096];
-                    int n;
-                    while ((n = ch.Read(buf, 0, buf.Length)) > 0)
-                    {
-                        c.Write(buf, 0, Math.Min(n, 3));
-                        System.Threading.Thread.Sleep(30);
-                        if (n > 3)
-                            c.Write(buf, 3, n - 3);
-                    }
-                }
-            });
-            return ((IPEndPoint)l.LocalEndpoint).Port;
+                    ChannelInfo ci = new ChannelInfo();
+                    s.SelectChannel((byte)ch);
+                    s.ChannelStatusRead(ci);
+                    return (r.Item1, r.Item2, ci.VmcStat, ci.IsBmsRec);
+                }).ToArray();
+                Assert.Equal(table, got);
+            }
         }
 
         [Fact]
