@@ -333,20 +333,18 @@ namespace BMS
 					try {
 						tmpAdps = ReadAdpSetting(tmpFile);
 						tmpAdps.FileName = tmpFile;
-						if (tmpAdps != null) {
-							// Old files are stamped as version 2 and rewritten to their own path, with
-							// no other field converted.
-							if (tmpAdps.cVer != 2) {
-								tmpAdps.cVer = 2; // Version Update
-								SaveAdapterSetting(tmpAdps);
-								TraceLog.Info("BmsConfig", "update " + tmpFile + " v2.");
-							}
-							if (tmpAdps.type == 0) {
-								string key = string.Format("{0}.{1}", tmpAdps.ModelName, tmpAdps.Serial);
-								usbAdapterSettings[key] = tmpAdps;
-							} else if (tmpAdps.type == 1) {
-								netAdapterSettings[tmpAdps.HostName] = tmpAdps;
-							}
+						// Old files are stamped as version 2 and rewritten to their own path, with
+						// no other field converted.
+						if (tmpAdps.cVer != 2) {
+							tmpAdps.cVer = 2; // Version Update
+							SaveAdapterSetting(tmpAdps);
+							TraceLog.Info("BmsConfig", "update " + tmpFile + " v2.");
+						}
+						if (tmpAdps.type == 0) {
+							string key = string.Format("{0}.{1}", tmpAdps.ModelName, tmpAdps.Serial);
+							usbAdapterSettings[key] = tmpAdps;
+						} else if (tmpAdps.type == 1) {
+							netAdapterSettings[tmpAdps.HostName] = tmpAdps;
 						}
 					} catch (Exception e) {
 						// A file that fails to read, save or register is logged and skipped; the
