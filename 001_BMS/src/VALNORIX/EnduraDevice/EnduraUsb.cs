@@ -136,9 +136,9 @@ namespace VALNORIX.EnduraDevice
                 throw e;
             }
         }
-        public void Open(int valnorix)
+        public void Open(int index)
         {
-            index = valnorix;
+            this.index = index;
             Open();
 
         }
@@ -186,10 +186,10 @@ namespace VALNORIX.EnduraDevice
             {
                 UInt32 nwrote = 0;
                 UInt32 size = (UInt32)buff.Length;
-                Int32 nw = WinUsb.VALNORIXProf.WriteFile(hUsb, buff, size, ref nwrote, 0);
-                if (nw != 0)
+                Int32 result = WinUsb.VALNORIXProf.WriteFile(hUsb, buff, size, ref nwrote, 0);
+                if (result != 0)
                 {
-                    return nw;
+                    return result;
                 }
                 // some time error return, retry..
                 Thread.Sleep(50);
