@@ -17,9 +17,9 @@ namespace VALNORIX.Tools
             list = new List<T>();
             lckObj = new object();
         }
-        public SyncList(int def)
+        public SyncList(int capacity)
         {
-            list = new List<T>(def);
+            list = new List<T>(capacity);
             lckObj = new object();
         }
         public int Count

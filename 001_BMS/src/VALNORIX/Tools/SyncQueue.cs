@@ -17,10 +17,10 @@ namespace VALNORIX.Tools
             lckObj = new object();
             que = new Queue<T>();
         }
-        public SyncQueue(int def)
+        public SyncQueue(int capacity)
         {
             lckObj = new object();
-            que = new Queue<T>(def);
+            que = new Queue<T>(capacity);
         }
         public int Count {
             get { 
