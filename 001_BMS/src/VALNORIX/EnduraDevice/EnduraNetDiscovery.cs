@@ -53,8 +53,8 @@ namespace VALNORIX.EnduraDevice
         /// </summary>
         void OnmDnsReceive(IAsyncResult ar)
         {
-            mdnsState es = (mdnsState)ar.AsyncState;
-            Socket s = es.s;
+            mdnsState state = (mdnsState)ar.AsyncState;
+            Socket s = state.s;
             int rcv = 0;
             try {
                 rcv = s.EndReceive(ar);
@@ -69,11 +69,11 @@ namespace VALNORIX.EnduraDevice
                 // Copy only the bytes received, because the shared buffer is overwritten by the
                 // next receive.
                 byte[] rcvBuff = new byte[rcv];
-                Array.Copy(es.buff, rcvBuff, rcv);
-                es.onRecv(rcvBuff);
+                Array.Copy(state.buff, rcvBuff, rcv);
+                state.onRecv(rcvBuff);
             }
             try {
-                s.BeginReceive(es.buff, 0, es.buff.Length, SocketFlags.None, new AsyncCallback(OnmDnsReceive), es);
+                s.BeginReceive(state.buff, 0, state.buff.Length, SocketFlags.None, new AsyncCallback(OnmDnsReceive), state);
             }
             catch (ObjectDisposedException) {
                 // closeBrowse closed the socket after EndReceive, which also ends this loop.
@@ -133,8 +133,7 @@ namespace VALNORIX.EnduraDevice
                     // group membership.
                     int index = netIf.GetIPProperties().GetIPv4Properties().Index;
 
-                    Socket s = createSocket(index);
-                    socList.Add(s);
+                    socList.Add(createSocket(index));
                 }
             }
             catch (Exception ex)
@@ -273,12 +272,12 @@ namespace VALNORIX.EnduraDevice
             // A port of 0 means no matching SRV record was seen.
             if (success == 1 && portno > 0)
             {
-                string [] itkn = instance_name.Split('.');
+                string [] labels = instance_name.Split('.');
                 // The instance name needs at least four dot-separated labels, instance plus three
                 // more, and its first label becomes hostName.
-                if (itkn.Length >= 4)
+                if (labels.Length >= 4)
                 {
-                    devt = new devTarget( itkn[0], instance_name, ip_address, portno);
+                    devt = new devTarget( labels[0], instance_name, ip_address, portno);
                 }
             }
             return devt;
