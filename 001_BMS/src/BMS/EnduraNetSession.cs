@@ -434,7 +434,7 @@ namespace BMS
             return;
         }
 
-        public void ChargerInfoRead(VALNORIX.EnduraDevice.devTarget mt)
+        public void ChargerInfoRead(VALNORIX.EnduraDevice.devTarget target)
         {
             byte[] res;
             byte[] req = new Byte[6];
@@ -473,17 +473,17 @@ namespace BMS
             if (len > 13)
                 len = 13;
 
-            mt.serial = cbuf.GetSerialStr(res, 7, len);
+            target.serial = cbuf.GetSerialStr(res, 7, len);
 
-            mt.productId = cbuf.GetWord(res, 20);
+            target.productId = cbuf.GetWord(res, 20);
 
-            mt.maxCh = cbuf.GetWord(res, 22);
+            target.maxCh = cbuf.GetWord(res, 22);
 
             // The version word is stored low byte first, so the high part comes from 25 and the
             // low part from 24.
-            mt.ver_h = cbuf.GetByte(res, 25);
-            mt.ver_l = cbuf.GetByte(res, 24);
-            mt.manudate = cbuf.GetWord(res, 30);
+            target.ver_h = cbuf.GetByte(res, 25);
+            target.ver_l = cbuf.GetByte(res, 24);
+            target.manudate = cbuf.GetWord(res, 30);
 
             len = (int)cbuf.GetByte(res, 36);
 
@@ -491,7 +491,7 @@ namespace BMS
             if (len > 16)
                 len = 16;
 
-            mt.chargerName = cbuf.GetString(res, 37, len);
+            target.chargerName = cbuf.GetString(res, 37, len);
 
             return;
         }
@@ -1238,15 +1238,15 @@ namespace BMS
             }
             if (vmt == 0x02)
             {
-                string serial2 = "";
+                string name = "";
                 len = (int)cbuf.GetByte(res, 162);
                 if (len > 15)
                     len = 15;
 
-                serial2 = cbuf.GetSerialStr(res, 163, len);
+                name = cbuf.GetSerialStr(res, 163, len);
                 // These names, and the maker string below, only replace the noDigiSerial marker
                 // and never a real serial.
-                if (serial2 == "DUO-95" || serial2 == "DUO-150")
+                if (name == "DUO-95" || name == "DUO-150")
                 {
                     if (gi.SerialString == ProductInfo.noDigiSerial)
                         gi.SerialString = ProductInfo.invalidSerial;
@@ -1259,15 +1259,15 @@ namespace BMS
                 if (serial == "VALNORIX" && gi.SerialString == ProductInfo.noDigiSerial)
                     gi.SerialString = ProductInfo.invalidSerial;
 
-                if (serial2 != "")
-                    serial2 = serial2.TrimEnd('_');
+                if (name != "")
+                    name = name.TrimEnd('_');
 
                 // Any serial other than noDigiSerial means a type-2 battery. Its capacity is read
                 // and the method returns without the type-1 fields.
                 if (gi.SerialString != ProductInfo.noDigiSerial)
                 {
                     LogHeaderSbRead(res, gi);
-                    gi.ModelName = serial2;
+                    gi.ModelName = name;
                     return gi;
                 }
             }
