@@ -29,7 +29,7 @@ namespace BMS
         /// <summary>
         /// Returns the first model config whose ProductID matches, or null if none does.
         /// </summary>
-        AdapterModel AdapterTypeIsFound(ushort id)
+        AdapterModel FindAdapterModel(ushort id)
         {
             AdapterModel ret = null;
 
@@ -92,8 +92,7 @@ namespace BMS
             // Graph keeps its previous value and the log records are not fetched.
             if (readContinue != null)
             {
-                int rnum = (int)readContinue(gi);
-                if (rnum != 0)
+                if (readContinue(gi) != 0)
                 {
                     return;
                 }
@@ -597,7 +596,7 @@ namespace BMS
             List<AdapterInfo> adplist = new List<AdapterInfo>();
             alist.forEach((ai1) =>
             {
-                var mdl = AdapterTypeIsFound(ai1.Pid);
+                var mdl = FindAdapterModel(ai1.Pid);
 
                 // Adapters whose product ID has no entry in BmsConfig.AdapterConfigs are dropped
                 // here, even though their data was read.
