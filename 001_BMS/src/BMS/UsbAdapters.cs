@@ -54,8 +54,7 @@ namespace BMS
             // The host name must equal the ID built from the current PID and serial, in the same
             // format SysInfoRead uses, so an entry whose name was never built that way never
             // matches.
-            string tmpID = string.Format("{0}.{1:x2}{2:x2}{3:x2}{4:x2}", pid, s1, s2, s3, s4);
-            if (ai.hostName != tmpID)
+            if (ai.hostName != string.Format("{0}.{1:x2}{2:x2}{3:x2}{4:x2}", pid, s1, s2, s3, s4))
                 ok = false;
 
             return ok;
@@ -398,7 +397,7 @@ namespace BMS
 
             for (int i = 0; i < 4; i++)
             {
-                ai.Channel[i].Disbox = (ushort)disboxS;
+                ai.Channel[i].Disbox = disboxS;
                 // SetChannel must come before the per-channel 0x4E and 0x81 reads, because they
                 // act on the selected channel.
                 SetChannel(eu, i);
@@ -512,9 +511,9 @@ namespace BMS
             List<Task> tasks = new List<Task>();
             // Adapters are opened one after another, but each is read on its own task, and every
             // task closes its own handle.
-            for (int valnorix = 0; valnorix < UsbMaxIndex; valnorix++)
+            for (int index = 0; index < UsbMaxIndex; index++)
             {
-                EnduraUsb EdrUsb = OpenEdrUsb(valnorix);
+                EnduraUsb EdrUsb = OpenEdrUsb(index);
                 if (EdrUsb == null)
                     break;
 
@@ -638,9 +637,9 @@ namespace BMS
 
                 rbuf = EdrUsb.ReadCmd(0x22, 0, 0, 26); //Read graph Status
                 ushort graph_count = (ushort)((rbuf[24] << 8) | rbuf[25]);
-                ushort volume = (ushort)((rbuf[20] << 8) | rbuf[21]);
-                ushort current = (ushort)((rbuf[22] << 8) | rbuf[23]);
-                byte sampleRate = rbuf[19];
+                ushort voltScale = (ushort)((rbuf[20] << 8) | rbuf[21]);
+                ushort curScale = (ushort)((rbuf[22] << 8) | rbuf[23]);
+                byte sampleSize = rbuf[19];
                 int progress = 0;
 
                 GraphInfo gInfo = new GraphInfo(graph_count, ai.hostName, ch);
@@ -700,13 +699,13 @@ namespace BMS
                     int g_index = 0;
                     // Each block is limited to 60 bytes; with a sample size of 3 that is 20
                     // samples per read. A sample size of zero would throw here.
-                    int g_read_count = 60 / sampleRate;       //max buff size="mcap - 4"
-                    int read_bytes = g_read_count * sampleRate;     // read_count
+                    int g_read_count = 60 / sampleSize;       //max buff size="mcap - 4"
+                    int read_bytes = g_read_count * sampleSize;     // read_count
                     ushort adr = 142;
                     double Ah = 0;
                     double total_eqv_sec = 0;
 
-                    int graph_count_wk = graph_count;
+                    int graph_total = graph_count;
 
                     // The cache check happens only once, when the read address reaches the tenth
                     // block (142 plus nine block sizes).
@@ -717,7 +716,7 @@ namespace BMS
                         if (graph_count < g_read_count)
                         {
                             g_read_count = graph_count;
-                            read_bytes = g_read_count * sampleRate;
+                            read_bytes = g_read_count * sampleSize;
                         }
 
                         byte msb = (byte)(adr >> 8); //Read graph status
@@ -728,9 +727,9 @@ namespace BMS
                             // Each sample packs a 12-bit current and a 12-bit voltage into 3
                             // bytes, and both are offset by one byte from i.
                             ushort curr = (ushort)(rbuf[5 + i] * 16 + ((rbuf[6 + i] >> 4)));
-                            int cur1 = curr * current;
+                            int cur1 = curr * curScale;
                             ushort volt = (ushort)(((rbuf[6 + i] & 0x0f) * 256) + rbuf[7 + i]);
-                            int vol1 = volt * volume;
+                            int vol1 = volt * voltScale;
                             gInfo.gRec.ana[g_index] = 0;
                             gInfo.gRec.cur[g_index] = cur1 / 1000;
                             gInfo.gRec.vol[g_index++] = vol1 / 1000;
@@ -746,7 +745,7 @@ namespace BMS
                             Ah += apv / ((3600 / gInfo.interval));
                             // The loop moves i to the start of the next sample, so only the first
                             // byte of each sample is used as a base index.
-                            i += (sampleRate - 1);
+                            i += (sampleSize - 1);
                         }
                         if (BmsConfig.CacheEna != 0)
                         {
@@ -769,7 +768,7 @@ namespace BMS
                         {
                             // The progress value is a percentage of the samples read so far; 100
                             // is sent at the end if it was not already reached.
-                            progress = (graph_count_wk - (int)graph_count) * 100 / graph_count_wk;
+                            progress = (graph_total - (int)graph_count) * 100 / graph_total;
                             progres(progress);
                         }
                     }
@@ -803,7 +802,7 @@ namespace BMS
 
         public void GraphInfoDelelte(AdapterInfo ai, int ch)
         {
-            byte[] rbuf;
+            byte[] ebuf;
 
             if (ai.Channel[ch].Disbox != 1)
                 return;
@@ -819,9 +818,9 @@ namespace BMS
             {
                 SetChannel(EdrUsb, ch);
 
-                rbuf = new byte[1];
-                rbuf[0] = 0;
-                EdrUsb.WriteCmd(0x4E, 0, 23, rbuf); //delete graph
+                ebuf = new byte[1];
+                ebuf[0] = 0;
+                EdrUsb.WriteCmd(0x4E, 0, 23, ebuf); //delete graph
 
             }
             catch (Exception e)
