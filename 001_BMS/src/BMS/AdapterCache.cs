@@ -14,9 +14,9 @@ namespace BMS
         Dictionary<string, AdapterInfo> acDic;
         List<AdapterInfo> acList;
 
-        void Add(AdapterInfo[] array)
+        void Add(AdapterInfo[] adapters)
         {
-            foreach (AdapterInfo ai in array)
+            foreach (AdapterInfo ai in adapters)
             {
                 acDic[ai.hostName] = ai;
             }
