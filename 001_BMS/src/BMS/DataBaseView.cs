@@ -400,30 +400,30 @@ public partial class DataBaseView : UserControl
 
 	private void Search()
 	{
-		int num = 0;
-		string text = "";
-		string text2 = "AND";
+		int clauseCount = 0;
+		string filter = "";
+		string joiner = "AND";
 		bool withLastDischarge = false;
 		if (rbtnOr.Checked)
 		{
-			text2 = "OR";
+			joiner = "OR";
 		}
 		try
 		{
 			if (cboxNumberOfCycles.Checked)
 			{
-				string text3 = ltboxNumberOfCycles.Text;
-				if (!string.IsNullOrEmpty(text3))
+				string entry = ltboxNumberOfCycles.Text;
+				if (!string.IsNullOrEmpty(entry))
 				{
 					// int.Parse throws for values beyond the int range. The catch below shows the
 					// message and returns before the list is touched. KeyPress admits digits only,
 					// so there is no sign or separator to parse.
-					int num2 = int.Parse(text3);
+					int limit = int.Parse(entry);
 					// The and-above/below choice is kept only in the button text, so the
 					// comparison is against the same resource string the toggle writes.
-					string str = ((!(fbtnNumberOfCycles.Text == Resources.AndAbove)) ? "< " : ">= ");
-					text = text + "NumberOfCycles " + str + num2;
-					num++;
+					string comparison = ((!(fbtnNumberOfCycles.Text == Resources.AndAbove)) ? "< " : ">= ");
+					filter = filter + "NumberOfCycles " + comparison + limit;
+					clauseCount++;
 				}
 				else
 				{
@@ -434,24 +434,24 @@ public partial class DataBaseView : UserControl
 			}
 			if (cboxRemainCapacity.Checked)
 			{
-				string text4 = ltboxRemainCapacity.Text;
-				if (!string.IsNullOrEmpty(text4))
+				string entry = ltboxRemainCapacity.Text;
+				if (!string.IsNullOrEmpty(entry))
 				{
 					// The entry is in whole units but the column holds tenths, so 12 becomes 120.
-					int num3 = int.Parse(text4);
-					num3 *= 10;
+					int limit = int.Parse(entry);
+					limit *= 10;
 					// "Below" adds >= 0 so negative values, which the list treats as missing, are
 					// not matched. In OR mode this relies on SQL AND binding tighter than OR,
 					// which keeps the pair together as one condition.
-					string str = ((!(fbtnRemainCapacity.Text == Resources.AndAbove)) ? ">= 0 AND LastDischargeCapacity < " : ">= ");
+					string comparison = ((!(fbtnRemainCapacity.Text == Resources.AndAbove)) ? ">= 0 AND LastDischargeCapacity < " : ">= ");
 					// The AND/OR joiner goes in only after an earlier clause. The count exists for
 					// this, and the first clause never needs one.
-					if (num > 0)
+					if (clauseCount > 0)
 					{
-						text = text + " " + text2 + " ";
+						filter = filter + " " + joiner + " ";
 					}
-					text = text + " LastDischargeCapacity " + str + num3;
-					num++;
+					filter = filter + " LastDischargeCapacity " + comparison + limit;
+					clauseCount++;
 					// Discharge-based clauses set this flag for GetLatestBatteryDetailRecords.
 					withLastDischarge = true;
 				}
@@ -462,18 +462,18 @@ public partial class DataBaseView : UserControl
 			}
 			if (cboxLastDischargeDuration.Checked)
 			{
-				string text5 = ltboxLastDischargeDuration.Text;
-				if (!string.IsNullOrEmpty(text5))
+				string entry = ltboxLastDischargeDuration.Text;
+				if (!string.IsNullOrEmpty(entry))
 				{
-					int num4 = int.Parse(text5);
-					num4 *= 10;
-					string str = ((!(fbtnLastDischargeDuration.Text == Resources.AndAbove)) ? ">= 0 AND LastDischargeDuration < " : ">= ");
-					if (num > 0)
+					int limit = int.Parse(entry);
+					limit *= 10;
+					string comparison = ((!(fbtnLastDischargeDuration.Text == Resources.AndAbove)) ? ">= 0 AND LastDischargeDuration < " : ">= ");
+					if (clauseCount > 0)
 					{
-						text = text + " " + text2 + " ";
+						filter = filter + " " + joiner + " ";
 					}
-					text = text + " LastDischargeDuration " + str + num4;
-					num++;
+					filter = filter + " LastDischargeDuration " + comparison + limit;
+					clauseCount++;
 					withLastDischarge = true;
 				}
 				else
@@ -483,25 +483,25 @@ public partial class DataBaseView : UserControl
 			}
 			if (cboxNoOfDaysSinceFFC.Checked)
 			{
-				string text6 = ltboxNoOfDaysSinceFFC.Text;
-				if (!string.IsNullOrEmpty(text6))
+				string entry = ltboxNoOfDaysSinceFFC.Text;
+				if (!string.IsNullOrEmpty(entry))
 				{
-					int num5 = int.Parse(text6);
-					DateTime value = new DateTime(2000, 1, 1);
+					int limit = int.Parse(entry);
+					DateTime dayBase = new DateTime(2000, 1, 1);
 					// Turns an age in days into a stored day number. The column counts days from
 					// 2000-01-01, so the cut-off is today minus the age: with today at day 9000
 					// and 30 entered, the cut-off is 8970.
-					num5 = (int)(DateTime.Now - value).TotalDays - num5;
+					limit = (int)(DateTime.Now - dayBase).TotalDays - limit;
 					// An older event has a smaller stored day number. So "and above" becomes
 					// stored <= cut-off, with >= 0 keeping negative (unrecorded) values out, and
 					// "below" becomes stored > cut-off.
-					string str = ((!(fbtnNoOfDaysSinceFFC.Text == Resources.AndAbove)) ? "> " : ">= 0 AND DaysSinceFirstFullCharge <= ");
-					if (num > 0)
+					string comparison = ((!(fbtnNoOfDaysSinceFFC.Text == Resources.AndAbove)) ? "> " : ">= 0 AND DaysSinceFirstFullCharge <= ");
+					if (clauseCount > 0)
 					{
-						text = text + " " + text2 + " ";
+						filter = filter + " " + joiner + " ";
 					}
-					text = text + " DaysSinceFirstFullCharge " + str + num5;
-					num++;
+					filter = filter + " DaysSinceFirstFullCharge " + comparison + limit;
+					clauseCount++;
 				}
 				else
 				{
@@ -510,17 +510,17 @@ public partial class DataBaseView : UserControl
 			}
 			if (cboxNoOfOverDischarge.Checked)
 			{
-				string text7 = ltboxNoOfOverDischarge.Text;
-				if (!string.IsNullOrEmpty(text7))
+				string entry = ltboxNoOfOverDischarge.Text;
+				if (!string.IsNullOrEmpty(entry))
 				{
-					int num6 = int.Parse(text7);
-					string str = ((!(fbtnNoOfOverDischarge.Text == Resources.AndAbove)) ? "< " : ">= ");
-					if (num > 0)
+					int limit = int.Parse(entry);
+					string comparison = ((!(fbtnNoOfOverDischarge.Text == Resources.AndAbove)) ? "< " : ">= ");
+					if (clauseCount > 0)
 					{
-						text = text + " " + text2 + " ";
+						filter = filter + " " + joiner + " ";
 					}
-					text = text + " NumberOfOverDischarge " + str + num6;
-					num++;
+					filter = filter + " NumberOfOverDischarge " + comparison + limit;
+					clauseCount++;
 				}
 				else
 				{
@@ -529,17 +529,17 @@ public partial class DataBaseView : UserControl
 			}
 			if (cboxNoOfHighLoad.Checked)
 			{
-				string text8 = ltboxNoOfHighLoad.Text;
-				if (!string.IsNullOrEmpty(text8))
+				string entry = ltboxNoOfHighLoad.Text;
+				if (!string.IsNullOrEmpty(entry))
 				{
-					int num7 = int.Parse(text8);
-					string str = ((!(fbtnNoOfHighLoad.Text == Resources.AndAbove)) ? "< " : ">= ");
-					if (num > 0)
+					int limit = int.Parse(entry);
+					string comparison = ((!(fbtnNoOfHighLoad.Text == Resources.AndAbove)) ? "< " : ">= ");
+					if (clauseCount > 0)
 					{
-						text = text + " " + text2 + " ";
+						filter = filter + " " + joiner + " ";
 					}
-					text = text + " NumberOfHighLoads " + str + num7;
-					num++;
+					filter = filter + " NumberOfHighLoads " + comparison + limit;
+					clauseCount++;
 				}
 				else
 				{
@@ -548,23 +548,23 @@ public partial class DataBaseView : UserControl
 			}
 			if (cboxLengthOfStorage.Checked)
 			{
-				string text9 = ltboxLengthOfStorage.Text;
-				if (!string.IsNullOrEmpty(text9))
+				string entry = ltboxLengthOfStorage.Text;
+				if (!string.IsNullOrEmpty(entry))
 				{
-					int num8 = int.Parse(text9);
-					DateTime value2 = new DateTime(2000, 1, 1);
+					int limit = int.Parse(entry);
+					DateTime dayBase = new DateTime(2000, 1, 1);
 					// Same conversion as the first-full-charge age: the entered days become a
 					// cut-off day number counted from 2000-01-01.
-					num8 = (int)(DateTime.Now - value2).TotalDays - num8;
+					limit = (int)(DateTime.Now - dayBase).TotalDays - limit;
 					// Inverted like the first-full-charge clause: "and above" means stored <=
 					// cut-off, excluding negatives; "below" means stored > cut-off.
-					string str = ((!(fbtnLengthOfStorage.Text == Resources.AndAbove)) ? "> " : ">= 0 AND LengthOfInactivity <= ");
-					if (num > 0)
+					string comparison = ((!(fbtnLengthOfStorage.Text == Resources.AndAbove)) ? "> " : ">= 0 AND LengthOfInactivity <= ");
+					if (clauseCount > 0)
 					{
-						text = text + " " + text2 + " ";
+						filter = filter + " " + joiner + " ";
 					}
-					text = text + " LengthOfInactivity " + str + num8;
-					num++;
+					filter = filter + " LengthOfInactivity " + comparison + limit;
+					clauseCount++;
 				}
 				else
 				{
@@ -573,16 +573,16 @@ public partial class DataBaseView : UserControl
 			}
 			if (cboxModel.Checked)
 			{
-				string text10 = coboxModel.Text;
-				if (!string.IsNullOrEmpty(text10))
+				string entry = coboxModel.Text;
+				if (!string.IsNullOrEmpty(entry))
 				{
-					if (num > 0)
+					if (clauseCount > 0)
 					{
-						text = text + " " + text2 + " ";
+						filter = filter + " " + joiner + " ";
 					}
 					// Doubling single quotes keeps the value inside the SQL string literal.
-					text = text + " BatteryModel = '" + text10.Replace("'", "''") + "'";
-					num++;
+					filter = filter + " BatteryModel = '" + entry.Replace("'", "''") + "'";
+					clauseCount++;
 				}
 				else
 				{
@@ -591,15 +591,15 @@ public partial class DataBaseView : UserControl
 			}
 			if (cboxSerialNumber.Checked)
 			{
-				string text11 = coboxSerialNumber.Text;
-				if (!string.IsNullOrEmpty(text11))
+				string entry = coboxSerialNumber.Text;
+				if (!string.IsNullOrEmpty(entry))
 				{
-					if (num > 0)
+					if (clauseCount > 0)
 					{
-						text = text + " " + text2 + " ";
+						filter = filter + " " + joiner + " ";
 					}
-					text = text + " SerialNumber = '" + text11.Replace("'", "''") + "'";
-					num++;
+					filter = filter + " SerialNumber = '" + entry.Replace("'", "''") + "'";
+					clauseCount++;
 				}
 				else
 				{
@@ -608,14 +608,14 @@ public partial class DataBaseView : UserControl
 			}
 			if (cboxUserId.Checked)
 			{
-				string text12 = coboxUserId.Text;
-				if (!string.IsNullOrEmpty(text12))
+				string entry = coboxUserId.Text;
+				if (!string.IsNullOrEmpty(entry))
 				{
-					if (num > 0)
+					if (clauseCount > 0)
 					{
-						text = text + " " + text2 + " ";
+						filter = filter + " " + joiner + " ";
 					}
-					text = text + " BatteryUserId = '" + text12.Replace("'", "''") + "'";
+					filter = filter + " BatteryUserId = '" + entry.Replace("'", "''") + "'";
 				}
 				else
 				{
@@ -624,7 +624,7 @@ public partial class DataBaseView : UserControl
 			}
 			// With no conditions the filter is empty, and the flag is set just as for the
 			// discharge filters.
-			if (text == "")
+			if (filter == "")
 			{
 				withLastDischarge = true;
 			}
@@ -635,7 +635,7 @@ public partial class DataBaseView : UserControl
 			MessageBox.Show(ex.Message);
 			return;
 		}
-		BatteryListUpdate(text, withLastDischarge);
+		BatteryListUpdate(filter, withLastDischarge);
 	}
 
 	public DataBaseView()
