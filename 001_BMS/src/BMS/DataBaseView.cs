@@ -214,13 +214,13 @@ public partial class DataBaseView : UserControl
 	private void BatteryListUpdate(string filter, bool withLastDischarge)
 	{
 		List<BatteryDetail> latestBatteryDetailRecords = BmsDatabase.GetLatestBatteryDetailRecords(filter, withLastDischarge);
-		DateTime value = new DateTime(2000, 1, 1);
+		DateTime dayBase = new DateTime(2000, 1, 1);
 		// Day number of today, counted from 2000-01-01, the same base the stored day columns use.
 		// It is clamped to 0 so a clock set before that date cannot give a negative base.
-		int num = (int)(DateTime.Now - value).TotalDays;
-		if (num < 0)
+		int today = (int)(DateTime.Now - dayBase).TotalDays;
+		if (today < 0)
 		{
-			num = 0;
+			today = 0;
 		}
 		BatteryListClear();
 		foreach (BatteryDetail item in latestBatteryDetailRecords)
@@ -235,31 +235,28 @@ public partial class DataBaseView : UserControl
 			{
 				// Stored in tenths, so 123 shows as 12.3. A negative stored value means no value,
 				// and the cell stays empty.
-				double value2 = (double)item.LastDischargeCapacity / 10.0;
-				dgvBatteryList[BmsConst.LastDischargeCapacity, index].Value = value2;
+				dgvBatteryList[BmsConst.LastDischargeCapacity, index].Value = (double)item.LastDischargeCapacity / 10.0;
 			}
 			if (item.LastDischargeDuration >= 0)
 			{
-				double value3 = (double)item.LastDischargeDuration / 10.0;
-				dgvBatteryList[BmsConst.LastDischargeDuration, index].Value = value3;
+				dgvBatteryList[BmsConst.LastDischargeDuration, index].Value = (double)item.LastDischargeDuration / 10.0;
 			}
 			if (item.LastDischargeLoad >= 0)
 			{
-				double value4 = (double)item.LastDischargeLoad / 10.0;
-				dgvBatteryList[BmsConst.LastDischargeLoad, index].Value = value4;
+				dgvBatteryList[BmsConst.LastDischargeLoad, index].Value = (double)item.LastDischargeLoad / 10.0;
 			}
 			// The shown age is today's day number minus the stored one: 9000 - 8970 = 30 days.
 			// Negative stored values and values later than today leave the cell blank instead of
 			// showing a negative age.
-			if (item.DaysSinceFirstFullCharge >= 0 && num >= item.DaysSinceFirstFullCharge)
+			if (item.DaysSinceFirstFullCharge >= 0 && today >= item.DaysSinceFirstFullCharge)
 			{
-				dgvBatteryList[BmsConst.DaysSinceFirstFullCharge, index].Value = num - item.DaysSinceFirstFullCharge;
+				dgvBatteryList[BmsConst.DaysSinceFirstFullCharge, index].Value = today - item.DaysSinceFirstFullCharge;
 			}
 			dgvBatteryList[BmsConst.NumberOfOverDischarge, index].Value = item.NumberOfOverDischarge;
 			dgvBatteryList[BmsConst.NumberOfHighLoads, index].Value = item.NumberOfHighLoads;
-			if (item.LengthOfInactivity >= 0 && num >= item.LengthOfInactivity)
+			if (item.LengthOfInactivity >= 0 && today >= item.LengthOfInactivity)
 			{
-				dgvBatteryList[BmsConst.LengthOfInactivity, index].Value = num - item.LengthOfInactivity;
+				dgvBatteryList[BmsConst.LengthOfInactivity, index].Value = today - item.LengthOfInactivity;
 			}
 			dgvBatteryList[BmsConst.RecordID, index].Value = item.Id;
 		}
@@ -282,9 +279,7 @@ public partial class DataBaseView : UserControl
 		// The leading blank entry lets the user pick "nothing", which unticks the condition
 		// through cobox_TextChanged.
 		coboxModel.Items.Add("");
-		ComboBox.ObjectCollection items = coboxModel.Items;
-		object[] items2 = distinctBatteryModel.ToArray();
-		items.AddRange(items2);
+		coboxModel.Items.AddRange(distinctBatteryModel.ToArray());
 	}
 
 	private void InitializeSerialNos()
@@ -292,9 +287,7 @@ public partial class DataBaseView : UserControl
 		List<string> distinctSerialNos = BmsDatabase.GetDistinctSerialNos("");
 		coboxSerialNumber.Items.Clear();
 		coboxSerialNumber.Items.Add("");
-		ComboBox.ObjectCollection items = coboxSerialNumber.Items;
-		object[] items2 = distinctSerialNos.ToArray();
-		items.AddRange(items2);
+		coboxSerialNumber.Items.AddRange(distinctSerialNos.ToArray());
 	}
 
 	private void InitializeUserIds()
@@ -785,8 +778,8 @@ public partial class DataBaseView : UserControl
 			int index = dgvBatteryList.SelectedCells[0].RowIndex;
 			string batteryModel = dgvBatteryList[BmsConst.BatteryModel, index].Value.ToString();
 			string serialNo = dgvBatteryList[BmsConst.SerialNumber, index].Value.ToString();
-			string text = dgvBatteryList[BmsConst.UserID, index].Value.ToString();
-			if (fmain.OpenEditBattery(batteryModel, serialNo, text))
+			string userId = dgvBatteryList[BmsConst.UserID, index].Value.ToString();
+			if (fmain.OpenEditBattery(batteryModel, serialNo, userId))
 			{
 				fmain.BmsDatabaseUpdateForAll(batteryModel, serialNo);
 			}
@@ -802,16 +795,16 @@ public partial class DataBaseView : UserControl
 		try
 		{
 			int index = dgvBatteryList.SelectedCells[0].RowIndex;
-			string text = dgvBatteryList[BmsConst.BatteryModel, index].Value.ToString();
-			string text2 = dgvBatteryList[BmsConst.SerialNumber, index].Value.ToString();
-			if (MessageBox.Show(Resources.DeleteFromDatabase + Environment.NewLine + text + " / " + text2, "Delete", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) == DialogResult.Cancel)
+			string batteryModel = dgvBatteryList[BmsConst.BatteryModel, index].Value.ToString();
+			string serialNo = dgvBatteryList[BmsConst.SerialNumber, index].Value.ToString();
+			if (MessageBox.Show(Resources.DeleteFromDatabase + Environment.NewLine + batteryModel + " / " + serialNo, "Delete", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) == DialogResult.Cancel)
 			{
 				return;
 			}
 			// Removes every record with this model and serial pair, not only the latest record
 			// listed.
-			BmsDatabase.removeGraphData(BmsDatabase.DeleteRecord("BatteryModel='" + text.Replace("'", "''") + "' AND SerialNumber='" + text2.Replace("'", "''") + "'"));
-			fmain.BmsDatabaseUpdateForAll(text, text2);
+			BmsDatabase.removeGraphData(BmsDatabase.DeleteRecord("BatteryModel='" + batteryModel.Replace("'", "''") + "' AND SerialNumber='" + serialNo.Replace("'", "''") + "'"));
+			fmain.BmsDatabaseUpdateForAll(batteryModel, serialNo);
 		}
 		catch (Exception ex)
 		{
@@ -854,8 +847,8 @@ public partial class DataBaseView : UserControl
 			string batteryModel = dgvBatteryList[BmsConst.BatteryModel, e.RowIndex].Value.ToString();
 			string serialNo = dgvBatteryList[BmsConst.SerialNumber, e.RowIndex].Value.ToString();
 			// The cast expects the int Id written by BatteryListUpdate.
-			int num = (int)dgvBatteryList[BmsConst.RecordID, e.RowIndex].Value;
-			fmain.OpenBatteryDetailView(batteryModel, serialNo, num);
+			int recordId = (int)dgvBatteryList[BmsConst.RecordID, e.RowIndex].Value;
+			fmain.OpenBatteryDetailView(batteryModel, serialNo, recordId);
 		}
 		catch (Exception ex)
 		{
