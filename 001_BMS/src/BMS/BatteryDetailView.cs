@@ -156,7 +156,7 @@ namespace BMS
         /// </summary>
         private void InitializeRecordList()
         {
-            dgvRecordList.CurrentCellChanged += new EventHandler(dgvRecordList_CurrentCellValueChanged);
+            dgvRecordList.CurrentCellChanged += new EventHandler(dgvRecordList_CurrentCellChanged);
             dgvRecordList.CurrentCellDirtyStateChanged += new EventHandler(dgvRecordList_CurrentCellDirtyStateChanged);
             dgvRecordList.CellValueChanged += new DataGridViewCellEventHandler(dgvRecordList_CellValueChanged);
 
@@ -261,7 +261,7 @@ namespace BMS
         {
             RecoedListClear();
 
-            int h = -1;
+            int ridIndex = -1;
 
             foreach (BatteryDetail bd in list)
             {
@@ -297,18 +297,15 @@ namespace BMS
                 // 12.5.
                 if (bd.LastDischargeCapacity >= 0)
                 {
-                    double val = bd.LastDischargeCapacity / 10.0;
-                    dgvRecordList[BmsConst.LastDischargeCapacity, index].Value = val;
+                    dgvRecordList[BmsConst.LastDischargeCapacity, index].Value = bd.LastDischargeCapacity / 10.0;
                 }
                 if (bd.LastDischargeDuration >= 0)
                 {
-                    double val = bd.LastDischargeDuration / 10.0;
-                    dgvRecordList[BmsConst.LastDischargeDuration, index].Value = val;
+                    dgvRecordList[BmsConst.LastDischargeDuration, index].Value = bd.LastDischargeDuration / 10.0;
                 }
                 if (bd.LastDischargeLoad >= 0)
                 {
-                    double val = bd.LastDischargeLoad / 10.0;
-                    dgvRecordList[BmsConst.LastDischargeLoad, index].Value = val;
+                    dgvRecordList[BmsConst.LastDischargeLoad, index].Value = bd.LastDischargeLoad / 10.0;
                 }
 
                 dgvRecordList[BmsConst.NumberOfOverDischarge, index].Value = bd.NumberOfOverDischarge;
@@ -317,14 +314,14 @@ namespace BMS
 
                 if (rid == bd.Id)
                 {
-                    h = index;
+                    ridIndex = index;
                 }
 
                 // Dictionary.Add throws on a repeated Id. Every caller clears dicBateryRecord
                 // before this method runs.
                 dicBateryRecord.Add(bd.Id, bd);
             }
-            return h;
+            return ridIndex;
         }
 
         private static string SqlText(string value)
@@ -1027,7 +1024,7 @@ namespace BMS
                 BmsDatabase.removeGraphData(BmsDatabase.DeleteRecord(string.Format("Id='{0}'", rid)));
 
                 // Keep the row, because recordMainSelectRow is cleared before the row is removed.
-                DataGridViewRow cd = recordMainSelectRow;
+                DataGridViewRow deletedRow = recordMainSelectRow;
 
                 if (recordMainSelectRow != null)
                 {
@@ -1046,9 +1043,9 @@ namespace BMS
                 miniMainGraph = null;
                 miniGraphUpdate();
 
-                if (cd != null)
+                if (deletedRow != null)
                 {
-                    dgvRecordList.Rows.Remove(cd);
+                    dgvRecordList.Rows.Remove(deletedRow);
                 }
                 //バッテリモデル一致のデータベースレコードがないかチェック
                 if (dgvRecordList.RowCount < 1)
@@ -1173,7 +1170,7 @@ namespace BMS
         }
 
 
-        private void dgvRecordList_CurrentCellValueChanged(object sender, EventArgs e)
+        private void dgvRecordList_CurrentCellChanged(object sender, EventArgs e)
         {
             // Column 0 is the checkbox column. Clicking it must not move the main selection, and X
             // or Y is -1 when there is no current cell.
