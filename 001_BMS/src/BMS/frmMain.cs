@@ -186,11 +186,8 @@ namespace BMS {
 				return false;
 
 			this.Update();
-			var adapter = BmsConfig.AttachAdapterSetting(ai.hostName);
-			var chg = adapter.channels[ch];
-			var Power = chg.DisPow;
-			var Vol = chg.EndVol;
-			NetAdapter.BmsRecordingStart(ai, ch, Power, Vol);
+			var chg = BmsConfig.AttachAdapterSetting(ai.hostName).channels[ch];
+			NetAdapter.BmsRecordingStart(ai, ch, chg.DisPow, chg.EndVol);
 
 			return true;
 		}
@@ -217,8 +214,7 @@ namespace BMS {
 						}
 						catch(Exception ex) {
 							TraceLog.Error("frmMain", ex);
-							var lastAdapter = new List<AdapterInfo>();
-							return lastAdapter.ToArray();
+							return new List<AdapterInfo>().ToArray();
 						}
 					}
 				});
@@ -229,8 +225,7 @@ namespace BMS {
 						}
 						catch(Exception ex) {
 							TraceLog.Error("frmMain", ex);
-							var lastAdapter = new List<AdapterInfo>();
-							return lastAdapter.ToArray();
+							return new List<AdapterInfo>().ToArray();
 						}
 					}
 				});
@@ -256,8 +251,7 @@ namespace BMS {
 								}
 								catch(Exception ex) {
 									TraceLog.Error("frmMain", ex);
-									var lastAdapter = new List<AdapterInfo>();
-									return lastAdapter.ToArray();
+									return new List<AdapterInfo>().ToArray();
 								}
 							}
 						});
@@ -272,8 +266,7 @@ namespace BMS {
 		}
 
 		public frmMain() {
-			var assembly = Assembly.GetExecutingAssembly();
-			var name = assembly.GetName();
+			var name = Assembly.GetExecutingAssembly().GetName();
 			CurrentVersion = name.Version;
 			string appName = name.Name;
 			// Logging and config must exist before InitializeComponent and before
@@ -301,8 +294,7 @@ namespace BMS {
 			if (BmsConfig.AutoUpdate.Ena != 0) {
 				// Intval is in minutes. For example, 5 gives 5 * 60 * 1000 = 300000 ms.
 				// Timer.Interval throws for values below 1.
-				var intval = BmsConfig.AutoUpdate.Intval * 60 * 1000;
-				UpdateTimer.Interval = intval;
+				UpdateTimer.Interval = BmsConfig.AutoUpdate.Intval * 60 * 1000;
 				UpdateTimer.Start();
 				chgrStatusView.StatusString = Properties.Resources.StatusAuto;
 			}
@@ -1022,8 +1014,7 @@ namespace BMS {
 				if(BmsConfig.CacheEna != 0) {
 					for(int i = 0; i < Adapter.Count; ++i) {
 						if(Adapter[i].uIndex >= 0) {
-							ChannelInfo[] ch = Adapter[i].Channel;
-							foreach(ChannelInfo c in ch) {
+							foreach(ChannelInfo c in Adapter[i].Channel) {
 								if(c.Graph != null && c.Graph.readComplete) {
 									GraphCache.Save(c.Graph);
 								}
