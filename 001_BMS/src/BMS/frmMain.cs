@@ -734,9 +734,9 @@ namespace BMS {
 
 				// A refresh may have replaced the cache during the read, so the result goes into
 				// the current entry by hostName. That entry is null if the adapter is gone.
-				var all = Adapter[ai.hostName];
-				if (all != null) {
-					all.Channel[ch].Graph = graph;
+				var current = Adapter[ai.hostName];
+				if (current != null) {
+					current.Channel[ch].Graph = graph;
 				}
 			}
 			finally {
