@@ -338,12 +338,12 @@ namespace BMS
 
         public static int keyString2Channel(string keyStr)
         {
-            string[] tmp = keyStr.Split(new char[] { '\t' });
-            if (tmp.Length < 2)
+            string[] parts = keyStr.Split(new char[] { '\t' });
+            if (parts.Length < 2)
             {
                 return 0;
             }
-            return Convert.ToInt32(tmp[1]);
+            return Convert.ToInt32(parts[1]);
         }
 
         public void SetViewID(string chgrID, string modelName, string serial)
@@ -383,17 +383,17 @@ namespace BMS
         /// </summary>
         public void ConditionUpdate(CellBalanceConditon cellCond, AdapterInfo ai = null)
         {
-            ChannelInfo[] achls = null;
+            ChannelInfo[] prevChannels = null;
             if ((ai != null) && (Channel.Length == ai.Channel.Length))
             {
-                achls = ai.Channel;
+                prevChannels = ai.Channel;
             }
             for (int j = 0; j < Channel.Length; j++)
             {
-                if (achls != null)
+                if (prevChannels != null)
                 {
-                    Channel[j].ConditionUpadte(cellCond, achls[j]);
-                    Channel[j].Graph = achls[j].Graph;
+                    Channel[j].ConditionUpadte(cellCond, prevChannels[j]);
+                    Channel[j].Graph = prevChannels[j].Graph;
                 }
                 else
                 {
@@ -552,21 +552,18 @@ namespace BMS
             {
                 return;
             }
-            CellVoltages temp_vcells = null;
+            CellVoltages prevVcells = null;
             if ((ci != null) && (ci.Battery.vcells != null) && (Vmt == ci.Vmt))
             {
                 if ((Battery.Pid == ci.Battery.Pid) && (Battery.ModelName == ci.Battery.ModelName))
                 {
-                    string asr = Battery.SerialStr();
-                    string isr = ci.Battery.SerialStr();
-                    if (asr == isr)
+                    if (Battery.SerialStr() == ci.Battery.SerialStr())
                     {
-                        temp_vcells = ci.Battery.vcells;
+                        prevVcells = ci.Battery.vcells;
                     }
                 }
             }
-            _VmcStat vs = VmcStatus();
-            Battery.vcells.ConditionUpdate(vs, cellCond, temp_vcells);
+            Battery.vcells.ConditionUpdate(VmcStatus(), cellCond, prevVcells);
 
 
         }
@@ -871,8 +868,8 @@ namespace BMS
             // A "----" from Str fails to parse, so a missing record is skipped. This round trip
             // uses the current culture's short date format.
             bool disGetOk = DateTime.TryParse(DisRec[0].idate.Str(), out latestDisDate);
-            bool chkGetOk = DateTime.TryParse(ChgRec[0].idate.Str(), out latestChgDate);
-            if (disGetOk & chkGetOk)
+            bool chgGetOk = DateTime.TryParse(ChgRec[0].idate.Str(), out latestChgDate);
+            if (disGetOk & chgGetOk)
             {
                 if (latestDisDate.CompareTo(latestChgDate) > 0)
                 {
@@ -883,11 +880,11 @@ namespace BMS
                     ret = (latestChgDate - dtBase).Days;
                 }
             }
-            else if (disGetOk & !chkGetOk)
+            else if (disGetOk & !chgGetOk)
             {
                 ret = (latestDisDate - dtBase).Days;
             }
-            else if (!disGetOk & chkGetOk)
+            else if (!disGetOk & chgGetOk)
             {
                 ret = (latestChgDate - dtBase).Days;
             }
