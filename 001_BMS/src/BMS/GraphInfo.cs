@@ -151,47 +151,47 @@ namespace BMS
         /// </summary>
         private void ReadCsvFileR2(TextFieldParser csvParser)
         {
-            string[] arr = csvParser.ReadFields();
-            hostName = arr[1];
-            arr = csvParser.ReadFields();
-            channel = int.Parse(arr[1]);
-            arr = csvParser.ReadFields();
-            Pid = UInt16.Parse(arr[1]);
-            arr = csvParser.ReadFields();
-            ModelName = arr[1];
-            arr = csvParser.ReadFields();
+            string[] fields = csvParser.ReadFields();
+            hostName = fields[1];
+            fields = csvParser.ReadFields();
+            channel = int.Parse(fields[1]);
+            fields = csvParser.ReadFields();
+            Pid = UInt16.Parse(fields[1]);
+            fields = csvParser.ReadFields();
+            ModelName = fields[1];
+            fields = csvParser.ReadFields();
             // The serial and version fields are only taken when the row has all of its parts.
             // Otherwise the existing values stay.
-            if (arr.Length >= 5)
+            if (fields.Length >= 5)
             {
-                Serial[0] = byte.Parse(arr[1]);
-                Serial[1] = byte.Parse(arr[2]);
-                Serial[2] = byte.Parse(arr[3]);
-                Serial[3] = byte.Parse(arr[4]);
+                Serial[0] = byte.Parse(fields[1]);
+                Serial[1] = byte.Parse(fields[2]);
+                Serial[2] = byte.Parse(fields[3]);
+                Serial[3] = byte.Parse(fields[4]);
             }
-            arr = csvParser.ReadFields();
-            SerialString = arr[1];
-            arr = csvParser.ReadFields();
+            fields = csvParser.ReadFields();
+            SerialString = fields[1];
+            fields = csvParser.ReadFields();
             // Objects built with the parameterless constructor have no ffcdate, so one is created
             // before assignment.
             if (ffcdate == null) ffcdate = new ValnorixDate();
-            ffcdate.date = UInt16.Parse(arr[1]);
-            arr = csvParser.ReadFields();
-            initialCap = Int32.Parse(arr[1]);
-            arr = csvParser.ReadFields();
-            if (arr.Length >= 3)
+            ffcdate.date = UInt16.Parse(fields[1]);
+            fields = csvParser.ReadFields();
+            initialCap = Int32.Parse(fields[1]);
+            fields = csvParser.ReadFields();
+            if (fields.Length >= 3)
             {
-                VersionH = byte.Parse(arr[1]);
-                VersionL = byte.Parse(arr[2]);
+                VersionH = byte.Parse(fields[1]);
+                VersionL = byte.Parse(fields[2]);
             }
-            arr = csvParser.ReadFields();
-            load = Double.Parse(arr[1], System.Globalization.CultureInfo.InvariantCulture);
-            arr = csvParser.ReadFields();
-            capacity = Int32.Parse(arr[1]);
-            arr = csvParser.ReadFields();
-            rec_count = UInt16.Parse(arr[1]);
-            arr = csvParser.ReadFields();
-            interval = byte.Parse(arr[1]);
+            fields = csvParser.ReadFields();
+            load = Double.Parse(fields[1], System.Globalization.CultureInfo.InvariantCulture);
+            fields = csvParser.ReadFields();
+            capacity = Int32.Parse(fields[1]);
+            fields = csvParser.ReadFields();
+            rec_count = UInt16.Parse(fields[1]);
+            fields = csvParser.ReadFields();
+            interval = byte.Parse(fields[1]);
             if (rec_count == 0)
                 return;
             gRec = new GraphRecInfo(rec_count);
@@ -200,10 +200,10 @@ namespace BMS
             int ct = 0;
             while (!csvParser.EndOfData)
             {
-                arr = csvParser.ReadFields();
+                fields = csvParser.ReadFields();
                 // Samples are whole mV and mA. Each row is a voltage followed by a current.
-                int volt = int.Parse(arr[0], System.Globalization.CultureInfo.InvariantCulture);
-                int curt = int.Parse(arr[1], System.Globalization.CultureInfo.InvariantCulture);
+                int volt = int.Parse(fields[0], System.Globalization.CultureInfo.InvariantCulture);
+                int curt = int.Parse(fields[1], System.Globalization.CultureInfo.InvariantCulture);
                 gRec.vol[ct] = volt;
                 gRec.cur[ct] = curt;
                 gRec.ana[ct] = 0;
@@ -213,26 +213,25 @@ namespace BMS
 
         private void ReadCsvFileDef(TextFieldParser csvParser)
         {
-            string[] arr1 = csvParser.ReadFields();
-            SerialString = arr1[1];
-            arr1 = csvParser.ReadFields();
+            string[] fields = csvParser.ReadFields();
+            SerialString = fields[1];
+            fields = csvParser.ReadFields();
             // The "Def" layout puts a unit suffix on values: load drops its last character, e.g.
             // "12.5W" gives 12.5.
-            load = double.Parse(arr1[1].Substring(0, arr1[1].Length - 1));
-            arr1 = csvParser.ReadFields();
+            load = double.Parse(fields[1].Substring(0, fields[1].Length - 1));
+            fields = csvParser.ReadFields();
             // Time drops its last three characters. Time is in minutes, matching the Time
             // property's interval * rec_count / 60.
-            double tm = double.Parse(arr1[1].Substring(0, arr1[1].Length - 3));
-            arr1 = csvParser.ReadFields();
+            double tm = double.Parse(fields[1].Substring(0, fields[1].Length - 3));
+            fields = csvParser.ReadFields();
             // Capacity drops its last two characters and is stored in tenths, e.g. "3.2Ah" gives
             // 32.
-            double cap = double.Parse(arr1[1].Substring(0, arr1[1].Length - 2));
+            double cap = double.Parse(fields[1].Substring(0, fields[1].Length - 2));
             capacity = (int)(cap * 10);
-            arr1 = csvParser.ReadFields();
-            string dt = arr1[1];
-            ffcdate = new ValnorixDate(dt);
-            arr1 = csvParser.ReadFields();
-            rec_count = UInt16.Parse(arr1[1]);
+            fields = csvParser.ReadFields();
+            ffcdate = new ValnorixDate(fields[1]);
+            fields = csvParser.ReadFields();
+            rec_count = UInt16.Parse(fields[1]);
             // With a zero count, interval and gRec are left unchanged and no samples are read.
             // This also avoids dividing by zero.
             if (rec_count == 0)
@@ -249,11 +248,11 @@ namespace BMS
             // and ReadCsvFile then reports failure.
             while (!csvParser.EndOfData)
             {
-                arr1 = csvParser.ReadFields();
+                fields = csvParser.ReadFields();
                 // The columns are volts and amps at index 1 and 2. Multiplying by 1000 and
                 // truncating gives mV and mA, e.g. 3.7 becomes 3700.
-                double volt = float.Parse(arr1[1], System.Globalization.CultureInfo.InvariantCulture);
-                double curt = float.Parse(arr1[2], System.Globalization.CultureInfo.InvariantCulture);
+                double volt = float.Parse(fields[1], System.Globalization.CultureInfo.InvariantCulture);
+                double curt = float.Parse(fields[2], System.Globalization.CultureInfo.InvariantCulture);
                 gRec.vol[ct] = (int)(volt * 1000);
                 gRec.cur[ct] = (int)(curt * 1000);
                 gRec.ana[ct] = 0;
@@ -277,14 +276,14 @@ namespace BMS
 
                     // The first line selects the layout: "Model" is the older layout with units,
                     // "R2" is the layout written by WriteCsvFile.
-                    string[] arr1 = csvParser.ReadFields();
-                    if (arr1[0] == "Model")
+                    string[] fields = csvParser.ReadFields();
+                    if (fields[0] == "Model")
                     {
-                        ModelName = arr1[1];
+                        ModelName = fields[1];
                         ReadCsvFileDef(csvParser);
                         ret = true;
                     }
-                    else if (arr1[0] == "R2")
+                    else if (fields[0] == "R2")
                     {
                         ReadCsvFileR2(csvParser);
                         ret = true;
