@@ -158,10 +158,9 @@ namespace BMS
                     }
                     else
                     {
-                        uint level = logLevel;
                         DateTime dt = DateTime.Now;
                         // The level mask is shown in hex, for example 0x0c for Warning|Error.
-                        string strWrite = string.Format("{0} {1}.{2:000} Logging Start level:0x{3:x2}. {4}", dt.ToShortDateString(), dt.ToLongTimeString(), dt.Millisecond, level, msg);
+                        string strWrite = string.Format("{0} {1}.{2:000} Logging Start level:0x{3:x2}. {4}", dt.ToShortDateString(), dt.ToLongTimeString(), dt.Millisecond, logLevel, msg);
                         File.AppendAllText(filePathName, strWrite + Environment.NewLine);
                     }
                 }
@@ -294,13 +293,13 @@ namespace BMS
                 str = string.Format("{0} :{1}", source, ex.Message);
                 if ((logLevel & (uint)Level.Debug) == (uint)Level.Debug)
                 {
-                    string str2 = string.Format("\n   {0}\n{1}", ex.TargetSite, ex.StackTrace);
-                    str += str2;
+                    string detail = string.Format("\n   {0}\n{1}", ex.TargetSite, ex.StackTrace);
+                    str += detail;
                     if (ex.InnerException != null)
                     {
-                        str2 = string.Format("\ninner exp\n{0}", ex.InnerException.Message);
-                        str2 += string.Format("\n   {0}\n{1}", ex.InnerException.TargetSite, ex.InnerException.StackTrace);
-                        str += str2;
+                        detail = string.Format("\ninner exp\n{0}", ex.InnerException.Message);
+                        detail += string.Format("\n   {0}\n{1}", ex.InnerException.TargetSite, ex.InnerException.StackTrace);
+                        str += detail;
                     }
                 }
                 WriteLog(Level.Error, str);
@@ -317,13 +316,13 @@ namespace BMS
                 string str = string.Format("{0} :{1} {2}", source, msg, ex.Message);
                 if ((logLevel & (uint)Level.Debug) == (uint)Level.Debug)
                 {
-                    string str2 = string.Format("\n   {0}\n{1}", ex.TargetSite, ex.StackTrace);
-                    str += str2;
+                    string detail = string.Format("\n   {0}\n{1}", ex.TargetSite, ex.StackTrace);
+                    str += detail;
                     if (ex.InnerException != null)
                     {
-                        str2 = string.Format("\ninner exp\n{0}", ex.InnerException.Message);
-                        str2 += string.Format("\n   {0}\n{1}", ex.InnerException.TargetSite, ex.InnerException.StackTrace);
-                        str += str2;
+                        detail = string.Format("\ninner exp\n{0}", ex.InnerException.Message);
+                        detail += string.Format("\n   {0}\n{1}", ex.InnerException.TargetSite, ex.InnerException.StackTrace);
+                        str += detail;
                     }
                 }
                 WriteLog(Level.Error, str);
