@@ -567,18 +567,18 @@ namespace BMS
                     for (int modelIndex = 0; modelIndex < models.Count; modelIndex++)
                     {
                         string condition = "WHERE BatteryModel=@BatteryModel AND SerialNumber=@SerialNumber";
-                        string filter1 = "SELECT * FROM BatteryDetail WHERE Id=(SELECT MAX(Id) FROM BatteryDetail " + condition + ")";
+                        string latestQuery = "SELECT * FROM BatteryDetail WHERE Id=(SELECT MAX(Id) FROM BatteryDetail " + condition + ")";
                         if (withLastDicharge)
                         {
-                            filter1 += "OR Id=(SELECT MAX(Id) FROM BatteryDetail " + condition + " AND LastDischargeCapacity>0)";
+                            latestQuery += "OR Id=(SELECT MAX(Id) FROM BatteryDetail " + condition + " AND LastDischargeCapacity>0)";
                         }
                         if (filter == "")
                         {
-                            cmd.CommandText = "SELECT * FROM (" + filter1 + ") ORDER BY DateOfRecord DESC";
+                            cmd.CommandText = "SELECT * FROM (" + latestQuery + ") ORDER BY DateOfRecord DESC";
                         }
                         else
                         {
-                            cmd.CommandText = "SELECT * FROM (" + filter1 + ") WHERE " + filter + " ORDER BY DateOfRecord DESC";
+                            cmd.CommandText = "SELECT * FROM (" + latestQuery + ") WHERE " + filter + " ORDER BY DateOfRecord DESC";
                         }
                         cmd.Parameters.Clear();
                         cmd.Parameters.AddWithValue("@BatteryModel", models[modelIndex]);
