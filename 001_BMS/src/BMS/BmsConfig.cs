@@ -183,17 +183,17 @@ namespace BMS
 		/// </summary>
 		static void ValidateUserSetting()
 		{
-			bool rc = false;
+			bool modified = false;
 			if (!UserSetting.VerCheck.Validate())
-				rc = true;
+				modified = true;
 			if (!UserSetting.usbAdapter.Validate())
-				rc = true;
+				modified = true;
 			if (!UserSetting.AutoUpdate.Validate())
-				rc = true;
+				modified = true;
 			if (!UserSetting.Graph.Validate())
-				rc = true;
+				modified = true;
 			
-			if (rc) {
+			if (modified) {
 				// if modifyed, saved.
 				SaveUserSetting();
 			}
