@@ -27,7 +27,7 @@ namespace BMS
 		{
 			cVer = 4;
 			Lang = "Auto";
-			LogLevel = 15;
+			LogLevel = (uint)TraceLog.Level.All;
 			ViewMax = 32;
 			CacheEna = 1;
 			VerCheck = new VersionCheck();
