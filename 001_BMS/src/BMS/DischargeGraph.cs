@@ -55,8 +55,8 @@ namespace BMS
         {
             // The first X label equals one step. Example: 5400 s over 3 lines gives 1800 per step,
             // so the labels are 1800, 3600 and 5400.
-            int minutes = x_totalTime / xp.Length;
-            int step_minutes = minutes;
+            int seconds = x_totalTime / xp.Length;
+            int step_seconds = seconds;
             int voltage = 17;
             int step_voltage = 1;
             if(y_scaleFull == false){
@@ -138,13 +138,13 @@ namespace BMS
                     g.DrawLines(penLine, lines);
 
                     //label
-                    int hour = minutes / 60 / 60;
-                    int min = (minutes / 60) % 60;
+                    int hour = seconds / 60 / 60;
+                    int min = (seconds / 60) % 60;
                     string text = string.Format("{0:00}:{1:00}", hour, min);
                     SizeF size = g.MeasureString(text, font);
                     x -= (int)size.Width / 2;
                     g.DrawString(text, font, Brushes.Black, x, y);
-                    minutes += step_minutes;
+                    seconds += step_seconds;
                 }
             }
         }
@@ -247,30 +247,30 @@ namespace BMS
         {
             // Record time is rec_count × interval; a null record counts as 0. On a tie the main
             // record is returned.
-            int total0 = 0;
-            int total1 = 0;
+            int mainTotal = 0;
+            int subTotal = 0;
             if (mainGrpInfo != null)
-                total0 = mainGrpInfo.rec_count * mainGrpInfo.interval;
+                mainTotal = mainGrpInfo.rec_count * mainGrpInfo.interval;
             if (subGrpInfo != null)
-                total1 = subGrpInfo.rec_count * subGrpInfo.interval;
-            if (total0 < total1)
+                subTotal = subGrpInfo.rec_count * subGrpInfo.interval;
+            if (mainTotal < subTotal)
                 return subGrpInfo;
             return mainGrpInfo;
         }
 
         private int graphInfoTotalTime()
         {
-            int total0 = 0;
-            int total1 = 0;
+            int mainTotal = 0;
+            int subTotal = 0;
             if (mainGrpInfo != null)
-                total0 = mainGrpInfo.rec_count * mainGrpInfo.interval;
+                mainTotal = mainGrpInfo.rec_count * mainGrpInfo.interval;
             if (subGrpInfo != null)
-                total1 = subGrpInfo.rec_count * subGrpInfo.interval;
+                subTotal = subGrpInfo.rec_count * subGrpInfo.interval;
             int total = 0;
-            if (total0 < total1)
-                total = total1;
+            if (mainTotal < subTotal)
+                total = subTotal;
             else
-                total = total0;
+                total = mainTotal;
 
             // Even short or empty records get an axis of at least 1800 s.
             if (total < 1800) total = 1800; //Scope最小０．５Ｈ
@@ -287,12 +287,12 @@ namespace BMS
             // Tries steps of 1800 × n seconds, for n from 1 to 24, and uses the first n whose
             // rounded-up line count fits within x_maxScaleLines.
             int tally=0;    //表示回数
-            int calc=0; //１回の表示時間（秒=インターバル）
-            for(int interval=1; interval<25 ;interval++)
+            int stepSeconds=0; //１回の表示時間（秒=インターバル）
+            for(int n=1; n<25 ;n++)
             {
-                calc = 1800 * interval; //１回の表示時間
-                tally = x_totalTime / calc; //１回の表示時に完全に収まる回数
-                if (x_totalTime % calc > 0) tally++;
+                stepSeconds = 1800 * n; //１回の表示時間
+                tally = x_totalTime / stepSeconds; //１回の表示時に完全に収まる回数
+                if (x_totalTime % stepSeconds > 0) tally++;
                 if(tally <= x_maxScaleLines){   //X scale line数に収まる回数
                     break;
                 }
@@ -304,12 +304,11 @@ namespace BMS
             int[] xp = new int[tally];
             for (int i = 0; i < tally; i++)
             {
-                int x = (int)(step * (i+1) + l_margin);
-                xp[i] = x;
+                xp[i] = (int)(step * (i+1) + l_margin);
             }
             // The displayed span is rounded up to whole steps. Example: 4000 s with 3 lines gives
             // 3 × 1800 = 5400.
-            x_totalTime = calc * tally; //表示総時間　直して再表示する
+            x_totalTime = stepSeconds * tally; //表示総時間　直して再表示する
             g_width = xp[tally-1] - r_margin; //枠数
 
             return xp;
@@ -538,8 +537,7 @@ namespace BMS
             int vc = 0; //vol=1, cur=2
             // The value is found by exact pixel colour, so anti-aliased edges and overlapping
             // curves return null. The curve colours must stay unique.
-            Color c = GraphBmp.GetPixel(mouseX, mouseY);
-            int argb = c.ToArgb();
+            int argb = GraphBmp.GetPixel(mouseX, mouseY).ToArgb();
             if (argb == Color.Red.ToArgb())
             {
                 gi = mainGrpInfo;
@@ -558,10 +556,8 @@ namespace BMS
             else
                 return null;
 
-            double xdot = (double)(mouseX - l_margin);
-            double x = xdot / (double)g_width;
-            double ydot = (double)(mouseY - t_margin);
-            double y = ydot / (double)g_height;
+            double x = (double)(mouseX - l_margin) / (double)g_width;
+            double y = (double)(mouseY - t_margin) / (double)g_height;
 
             string text = "---";
             if (vc == 1)
