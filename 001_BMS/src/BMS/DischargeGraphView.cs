@@ -336,8 +336,7 @@ namespace BMS
         private void pboxGraph_MouseMove(object sender, MouseEventArgs e)
         {
             GraphInfo gi;
-            string s = disGraph.GetPointValue(e.X, e.Y, out gi);
-            lblPointValue.Text = s ?? "";
+            lblPointValue.Text = disGraph.GetPointValue(e.X, e.Y, out gi) ?? "";
         }
     }
 }
