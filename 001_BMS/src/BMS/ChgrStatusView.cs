@@ -290,7 +290,7 @@ namespace BMS
                     // 432-wide panel grows back to 854 once its charger has 3 or more channels,
                     // and shrinks again at 2 or fewer.
                     chgr.Margin = new System.Windows.Forms.Padding(4, 5, 4, 5);
-                    chgr.fbtnChgr.Font = new System.Drawing.Font("Arial", 11.25F, ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Bold))), System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+                    chgr.fbtnChgr.Font = new System.Drawing.Font("Arial", 11.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
                 }
             }
             else
@@ -301,7 +301,7 @@ namespace BMS
                     // サイズが変わった場合だけ設定する
                     chgr.Width = 854;
                     chgr.Margin = new System.Windows.Forms.Padding(12, 5, 12, 5);
-                    chgr.fbtnChgr.Font = new System.Drawing.Font("Arial", 14.25F, ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Bold))), System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+                    chgr.fbtnChgr.Font = new System.Drawing.Font("Arial", 14.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
                 }
             }
         }
