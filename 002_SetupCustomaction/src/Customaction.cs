@@ -139,16 +139,16 @@ namespace SetupCustomaction
                 // instead. If neither is present, nothing is added.
                 if (netFwPolicy2ProgType == null)
                 {
-                    Type netFwAuthApp = Type.GetTypeFromProgID(
+                    Type netFwAuthAppType = Type.GetTypeFromProgID(
                         "HNetCfg.FwAuthorizedApplication");
 
-                    if (netFwAuthApp == null)
+                    if (netFwAuthAppType == null)
                     {
                         return;
                     }
 
                     INetFwAuthorizedApplication netFwApp =
-                        (INetFwAuthorizedApplication)Activator.CreateInstance(netFwAuthApp);
+                        (INetFwAuthorizedApplication)Activator.CreateInstance(netFwAuthAppType);
                     
                     netFwApp.Name = name;
                     netFwApp.ProcessImageFileName = Path.GetFullPath(exePath);
