@@ -34,7 +34,7 @@ namespace BMS.Tests
                 FfcDate = DateTime.Now, Cr1Date = DateTime.Now, Cr2Date = DateTime.Now, Cr3Date = DateTime.Now, Dr1Date = DateTime.Now, Dr2Date = DateTime.Now,
                 Dr3Date = DateTime.Now, HighLoadDate = DateTime.Now, LowTempDate = DateTime.Now, HighTempDate = DateTime.Now, OverDischargeDate = DateTime.Now,
                 DateOfRecord = DateTime.Now, DischargeDataFileName = "g1.csv" };
-            long id = BmsDatabase.InertBatteryDetailRecord(bd);
+            long id = BmsDatabase.InsertBatteryDetailRecord(bd);
             Assert.True(id > 0);
             Assert.Equal(1, BmsDatabase.UpdateRecord("NumberOfCycles=7", "Id=" + id));
             var list = BmsDatabase.GetBatteryDetailRecords("Id=" + id);

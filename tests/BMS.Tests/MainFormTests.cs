@@ -507,7 +507,7 @@ namespace BMS.Tests
         void Seed(string model, string serial, string user, int cycles, string graphFile = "", int capacity = 0, int daysAgo = 0)
         {
             DateTime now = DateTime.Now;
-            BmsDatabase.InertBatteryDetailRecord(new BatteryDetail { BatteryModel = model, SerialNumber = serial, BatteryUserId = user, LotNumber = "L",
+            BmsDatabase.InsertBatteryDetailRecord(new BatteryDetail { BatteryModel = model, SerialNumber = serial, BatteryUserId = user, LotNumber = "L",
                 NumberOfCycles = cycles, FfcDate = now, Cr1Date = now, Cr2Date = now, Cr3Date = now, Dr1Date = now, Dr2Date = now, Dr3Date = now, HighLoadDate = now,
                 LowTempDate = now, HighTempDate = now, OverDischargeDate = now, DateOfRecord = now.AddDays(-daysAgo), DischargeDataFileName = graphFile,
                 LastDischargeCapacity = capacity });

@@ -199,7 +199,7 @@ namespace BMS
         /// </summary>
         /// <param name="batteryDetail">挿入するレコードを表すBatteryDetailオブジェクト</param>
         /// <returns>挿入したレコードのIDを返す</returns>
-        public static long InertBatteryDetailRecord(BatteryDetail batteryDetail)
+        public static long InsertBatteryDetailRecord(BatteryDetail batteryDetail)
         {
             string insertCmd = @"INSERT INTO BatteryDetail(BatteryModel, SerialNumber, BatteryUserId, LotNumber, NumberOfCycles, LastDischargeCapacity, LastDischargeDuration, LastDischargeLoad, DaysSinceFirstFullCharge, DaysSinceLastFullCharge,NumberOfOverDischarge, NumberOfHighLoads, LengthOfInactivity, NominalCapacity, InitialCapacity, FfcDate, Cr1Date, Cr1Current, Cr1Duration, Cr1Temperature, Cr2Date, Cr2Current, Cr2Duration, Cr2Temperature, Cr3Date, Cr3Current, Cr3Duration, Cr3Temperature, Dr1Date, Dr1Load, Dr1Duration, Dr1Temperature, Dr2Date, Dr2Load, Dr2Duration, Dr2Temperature, Dr3Date, Dr3Load, Dr3Duration, Dr3Temperature, HighLoadDate, HighLoadLoad, HighLoadVoltage, HighLoadCurrent, HighLoadTemperature, LowTempTemperature, LowTempDate, HighTempTemperature, HighTempDate,OverDischargeCount, OverDischargeDate, OverDischargeVoltage, DateOfRecord, DischargeDataFileName) VALUES(";
             insertCmd += "@BatteryModel, ";

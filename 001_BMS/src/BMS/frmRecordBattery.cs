@@ -287,7 +287,7 @@ namespace BMS
                 bd.LengthOfInactivity = bd.DaysSinceFirstFullCharge;
             }
 
-            long ret = BmsDatabase.InertBatteryDetailRecord(bd);
+            long ret = BmsDatabase.InsertBatteryDetailRecord(bd);
             // A result of zero or less counts as failure. Throwing keeps the calling OK handler
             // from closing the dialog as a success.
             if (ret <= 0)
