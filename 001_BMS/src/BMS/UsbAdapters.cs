@@ -702,7 +702,7 @@ namespace BMS
                     int g_read_count = 60 / sampleSize;       //max buff size="mcap - 4"
                     int read_bytes = g_read_count * sampleSize;     // read_count
                     ushort adr = 142;
-                    double Ah = 0;
+                    double Wh = 0;
                     double total_eqv_sec = 0;
 
                     int graph_total = graph_count;
@@ -742,7 +742,7 @@ namespace BMS
                             // Each sample adds power times its interval in hours; with an interval
                             // of 10 s, 3600/10 = 360 samples make one hour. Integer division is
                             // used, so an interval above 3600 divides by zero.
-                            Ah += apv / ((3600 / gInfo.interval));
+                            Wh += apv / ((3600 / gInfo.interval));
                             // The loop moves i to the start of the next sample, so only the first
                             // byte of each sample is used as a base index.
                             i += (sampleSize - 1);
@@ -777,10 +777,10 @@ namespace BMS
                     if ((object)gInfo != (object)ai.Channel[ch].Graph)
                     {
                         gInfo.load = (total_eqv_sec) / gInfo.rec_count;
-                        // The factor of 10 stores capacity in tenths of an Ah before it is
+                        // The factor of 10 stores capacity in tenths of a Wh before it is
                         // truncated to int.
-                        Ah = Ah * 10.0;
-                        gInfo.capacity = (int)Ah;
+                        Wh = Wh * 10.0;
+                        gInfo.capacity = (int)Wh;
                     }
                 }
                 if ((progres != null) && (progress < 100))
