@@ -354,7 +354,7 @@ namespace BMS
             g_width = pictureBox.Width - l_margin - r_margin;
             g_height = pictureBox.Height - t_margin - b_margin;
 
-            //Total Minutes
+            //Total seconds
             x_totalTime = graphInfoTotalTime(); 
 
             int[] xPorint = graphScaleX();

@@ -205,8 +205,7 @@ namespace BMS
         {
             try
             {
-                string str = string.Format("{0} :{1}", source, msg);
-                WriteLog(Level.Debug, str);
+                WriteLog(Level.Debug, string.Format("{0} :{1}", source, msg));
             }
             catch
             {
@@ -249,8 +248,7 @@ namespace BMS
         {
             try
             {
-                string str = string.Format("{0} :{1}", source, msg);
-                WriteLog(Level.Info, str);
+                WriteLog(Level.Info, string.Format("{0} :{1}", source, msg));
             }
             catch
             {
@@ -261,8 +259,7 @@ namespace BMS
         {
             try
             {
-                string str = string.Format("{0} :{1}", source, msg);
-                WriteLog(Level.Warning, str);
+                WriteLog(Level.Warning, string.Format("{0} :{1}", source, msg));
             }
             catch
             {
@@ -273,8 +270,7 @@ namespace BMS
         {
             try
             {
-                string str = string.Format("{0} :{1}", source, msg);
-                WriteLog(Level.Error, str);
+                WriteLog(Level.Error, string.Format("{0} :{1}", source, msg));
             }
             catch
             {
