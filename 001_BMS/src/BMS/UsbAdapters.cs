@@ -774,7 +774,7 @@ namespace BMS
                     }
                     // Load and capacity are computed only for a freshly read graph; a cached graph
                     // keeps its earlier values.
-                    if ((object)gInfo != (object)ai.Channel[ch].Graph)
+                    if (gInfo != ai.Channel[ch].Graph)
                     {
                         gInfo.load = (total_eqv_sec) / gInfo.rec_count;
                         // The factor of 10 stores capacity in tenths of a Wh before it is
