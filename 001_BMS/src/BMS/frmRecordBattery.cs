@@ -44,23 +44,23 @@ namespace BMS
         /// </summary>
         private void InitializeBatteryModels(string model)
         {
-            string args1 = "";
+            string filter = "";
             if (coboxSerialNumber.Text != "")
             {
-                args1 = "SerialNumber='" + SqlText(coboxSerialNumber.Text) + "'";
+                filter = "SerialNumber='" + SqlText(coboxSerialNumber.Text) + "'";
             }
             if (coboxUserID.Text != "")
             {
-                if (args1 == "")
+                if (filter == "")
                 {
-                    args1 = "BatteryUserId='" + SqlText(coboxUserID.Text) + "'";
+                    filter = "BatteryUserId='" + SqlText(coboxUserID.Text) + "'";
                 }
                 else
                 {
-                    args1 += "AND BatteryUserId='" + SqlText(coboxUserID.Text) + "'";
+                    filter += "AND BatteryUserId='" + SqlText(coboxUserID.Text) + "'";
                 }
             }
-            List<string> modelList = BmsDatabase.GetDistinctBatteryModel(args1);
+            List<string> modelList = BmsDatabase.GetDistinctBatteryModel(filter);
             // Clearing items and setting Text can raise SelectedIndexChanged, so the auto-fill
             // handlers are suppressed meanwhile.
             enableComboBoxSelectEvent = false;
@@ -76,23 +76,23 @@ namespace BMS
 
         private void InitializeSerialNos(string serial)
         {
-            string args1 = "";
+            string filter = "";
             if (coboxModel.Text != "")
             {
-                args1 = "BatteryModel='" + SqlText(coboxModel.Text) + "'";
+                filter = "BatteryModel='" + SqlText(coboxModel.Text) + "'";
             }
             if (coboxUserID.Text != "")
             {
-                if (args1 == "")
+                if (filter == "")
                 {
-                    args1 = "BatteryUserId='" + SqlText(coboxUserID.Text) + "'";
+                    filter = "BatteryUserId='" + SqlText(coboxUserID.Text) + "'";
                 }
                 else
                 {
-                    args1 += "AND BatteryUserId='" + SqlText(coboxUserID.Text) + "'";
+                    filter += "AND BatteryUserId='" + SqlText(coboxUserID.Text) + "'";
                 }
             }
-            List<string> serialList = BmsDatabase.GetDistinctSerialNos(args1);
+            List<string> serialList = BmsDatabase.GetDistinctSerialNos(filter);
             enableComboBoxSelectEvent = false;
 
             coboxSerialNumber.Items.Clear();
@@ -104,23 +104,23 @@ namespace BMS
 
         private void InitializeUserID(string userid)
         {
-            string args1 = "";
+            string filter = "";
             if (coboxModel.Text != "")
             {
-                args1 = "BatteryModel='" + SqlText(coboxModel.Text) + "'";
+                filter = "BatteryModel='" + SqlText(coboxModel.Text) + "'";
             }
             if (coboxSerialNumber.Text != "")
             {
-                if (args1 == "")
+                if (filter == "")
                 {
-                    args1 = "SerialNumber='" + SqlText(coboxSerialNumber.Text) + "'";
+                    filter = "SerialNumber='" + SqlText(coboxSerialNumber.Text) + "'";
                 }
                 else
                 {
-                    args1 += " AND SerialNumber='" + SqlText(coboxSerialNumber.Text) + "'";
+                    filter += " AND SerialNumber='" + SqlText(coboxSerialNumber.Text) + "'";
                 }
             }
-            List<string> idlist = BmsDatabase.GetDistinctUserIds(args1);
+            List<string> idlist = BmsDatabase.GetDistinctUserIds(filter);
             // When the filter yields exactly one user ID, the passed userid and the adapter's
             // battery_userid are appended if they differ, so the user can still pick them. The
             // database ID becomes the shown text. Example: database has A and caller passed B
@@ -340,19 +340,19 @@ namespace BMS
             // Picking a model fills serial or user ID only when the model maps to exactly one of
             // them, and leaves the boxes as they are otherwise. The finally block restores the
             // flag even when a query throws, and errors are only logged.
-            string args = "BatteryModel='" + SqlText(coboxModel.Text) + "'";
+            string filter = "BatteryModel='" + SqlText(coboxModel.Text) + "'";
             enableComboBoxSelectEvent = false;
 
             try
             {
                 List<string> serialList;
-                serialList = BmsDatabase.GetDistinctSerialNos(args);
+                serialList = BmsDatabase.GetDistinctSerialNos(filter);
                 if (serialList.Count == 1)
                 {
                     coboxSerialNumber.Text = serialList[0];
                 }
                 List<string> idlist;
-                idlist = BmsDatabase.GetDistinctUserIds(args);
+                idlist = BmsDatabase.GetDistinctUserIds(filter);
                 if (idlist.Count == 1)
                 {
                     coboxUserID.Text = idlist[0];
@@ -402,19 +402,19 @@ namespace BMS
             {
                 return;
             }
-            string args = "SerialNumber='" + SqlText(coboxSerialNumber.Text) + "'";
+            string filter = "SerialNumber='" + SqlText(coboxSerialNumber.Text) + "'";
             enableComboBoxSelectEvent = false;
 
             try
             {
                 List<string> modelList;
-                modelList = BmsDatabase.GetDistinctBatteryModel(args);
+                modelList = BmsDatabase.GetDistinctBatteryModel(filter);
                 if (modelList.Count == 1)
                 {
                     coboxModel.Text = modelList[0];
                 }
                 List<string> idlist;
-                idlist = BmsDatabase.GetDistinctUserIds(args);
+                idlist = BmsDatabase.GetDistinctUserIds(filter);
                 if (idlist.Count == 1)
                 {
                     coboxUserID.Text = idlist[0];
@@ -456,19 +456,19 @@ namespace BMS
                 return;
             }
 
-            string args = "BatteryUserId='" + SqlText(coboxUserID.Text) + "'";
+            string filter = "BatteryUserId='" + SqlText(coboxUserID.Text) + "'";
             enableComboBoxSelectEvent = false;
 
             try
             {
                 List<string> modelList;
-                modelList = BmsDatabase.GetDistinctBatteryModel(args);
+                modelList = BmsDatabase.GetDistinctBatteryModel(filter);
                 if (modelList.Count == 1)
                 {
                     coboxModel.Text = modelList[0];
                 }
                 List<string> serialList;
-                serialList = BmsDatabase.GetDistinctSerialNos(args);
+                serialList = BmsDatabase.GetDistinctSerialNos(filter);
                 if (serialList.Count == 1)
                 {
                     coboxSerialNumber.Text = serialList[0];
@@ -522,11 +522,11 @@ namespace BMS
             // New battery mode: the model and serial pair must not exist yet. A duplicate shows a
             // message and leaves the dialog open. The record is written with no graph data, and
             // any exception is only logged, with the dialog staying open.
-            string args = "BatteryModel='" + SqlText(bModel) + "' AND SerialNumber='" + SqlText(bSerial) + "'";
+            string filter = "BatteryModel='" + SqlText(bModel) + "' AND SerialNumber='" + SqlText(bSerial) + "'";
 
             try
             {
-                List<BatteryDetail> bdList = BmsDatabase.GetBatteryDetailRecords(args);
+                List<BatteryDetail> bdList = BmsDatabase.GetBatteryDetailRecords(filter);
                 if (bdList.Count > 0)
                 {
                     MessageBox.Show("Battery " + bModel + " / " + bSerial + Environment.NewLine + BMS.Properties.Resources.MessageAlreadyExists, "New Battery", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -566,13 +566,13 @@ namespace BMS
 
             try {
                 // (model / serial) is a primary key.
-                string args;
+                string filter;
                 // The duplicate check runs only when the key changed, and the user may confirm to
                 // go on anyway.
                 if (bModel != last_db_model || bSerial != last_db_serial)
                 {
-                    args = "BatteryModel='" + SqlText(bModel) + "' AND SerialNumber='" + SqlText(bSerial) + "'";
-                    List<BatteryDetail> tmpList = BmsDatabase.GetBatteryDetailRecords(args);
+                    filter = "BatteryModel='" + SqlText(bModel) + "' AND SerialNumber='" + SqlText(bSerial) + "'";
+                    List<BatteryDetail> tmpList = BmsDatabase.GetBatteryDetailRecords(filter);
                     if (tmpList.Count > 0)
                     {
                         var ret = MessageBox.Show("Battery " + bModel + " / " + bSerial + Environment.NewLine + BMS.Properties.Resources.MessageAlreadyExists + Environment.NewLine + BMS.Properties.Resources.MessageContinueEdit, "Edit", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
@@ -623,8 +623,8 @@ namespace BMS
                 }
                 // The WHERE clause uses the key the dialog was opened with, so every row of the
                 // old pair is updated.
-                args = "BatteryModel='" + SqlText(last_db_model) + "' AND SerialNumber='" + SqlText(last_db_serial) + "'";
-                BmsDatabase.UpdateRecord(setValue, args);
+                filter = "BatteryModel='" + SqlText(last_db_model) + "' AND SerialNumber='" + SqlText(last_db_serial) + "'";
+                BmsDatabase.UpdateRecord(setValue, filter);
                 this.Model = bModel;
                 this.Serial = bSerial;
                 this.IsOK = true;
@@ -649,13 +649,13 @@ namespace BMS
 
             String bModel = coboxModel.Text;
             String bSerial = coboxSerialNumber.Text;
-            string args1 = "BatteryModel='" + SqlText(bModel) + "' AND SerialNumber='" + SqlText(bSerial) + "'";
+            string filter = "BatteryModel='" + SqlText(bModel) + "' AND SerialNumber='" + SqlText(bSerial) + "'";
 
             // Record mode: a pair with no rows asks to confirm a new battery. If the pair has
             // several user IDs, or one that differs from the box, all its rows get the box's user
             // ID before the new record is added.
             try {
-                List<string> idList = BmsDatabase.GetDistinctUserIds(args1);
+                List<string> idList = BmsDatabase.GetDistinctUserIds(filter);
                 if(idList.Count == 0)
                 {
                     // new battery
@@ -669,7 +669,7 @@ namespace BMS
                 else if( idList.Count != 1 || idList[0] != coboxUserID.Text )
                 {
                     // userid was changed.
-                    BmsDatabase.UpdateRecord("BatteryUserId='" + SqlText(coboxUserID.Text) + "'", args1);
+                    BmsDatabase.UpdateRecord("BatteryUserId='" + SqlText(coboxUserID.Text) + "'", filter);
                 }
 
                 // save discharge data
